@@ -12,7 +12,6 @@ using MiniDtu_Pro.Service;
 using MiniDtu_Pro.Entity;
 using System.Windows.Threading;
 using System.Windows.Shell;
-using MiniDtu_Pro.Utils;
 using System.Net.Sockets;
 using System.Linq.Expressions;
 using System.Threading;
@@ -93,6 +92,7 @@ namespace MiniDtu_Pro
                 MqttBackUpServerIp.TextChanged += new System.Windows.Controls.TextChangedEventHandler(MqttBackUpServerIp_TextChanged);
                 MqttBackUpServerPort.TextChanged += new System.Windows.Controls.TextChangedEventHandler(MqttBackUpServerPort_TextChanged);
                 MQTTWILLSwitch.Checked += new System.Windows.RoutedEventHandler(MQTTWILLSwitch_Checked);
+                MQTTWILLSwitch.Unchecked += new System.Windows.RoutedEventHandler(MQTTWILLSwitch_Checked);
                 MQTTWILLTheme.TextChanged += new System.Windows.Controls.TextChangedEventHandler(MQTTWILLTheme_TextChanged);
                 MQTTWILLContent.TextChanged += new System.Windows.Controls.TextChangedEventHandler(MQTTWILLContent_TextChanged);
                 MQTTWILLQos.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(MQTTWILLQos_SelectionChanged);
@@ -538,8 +538,8 @@ namespace MiniDtu_Pro
                             }
                         }
 
-                        string[] channel_fix_str_arr = { "channela_fix_str_arr", "channelb_fix_str_arr", "channelc_fix_str_arr",
-                            "channeld_fix_str_arr","channele_fix_str_arr"};
+                        string[] channel_fix_str_arr = { "channela_fix_str", "channelb_fix_str", "channelc_fix_str",
+                            "channeld_fix_str","channele_fix_str"};
                         for (int i = 0; i < channel_fix_str_arr.Length; i++)
                         {
                             String fix_str_arr;

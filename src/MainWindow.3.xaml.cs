@@ -13,7 +13,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using MiniDtu_Pro.Common;
 using MiniDtu_Pro.Entity;
-using MiniDtu_Pro.Model;
 using System.Security.AccessControl;
 using System.Windows.Controls;
 using MiniDtu_Pro.Service;

@@ -17,7 +17,6 @@ using MiniDtu_Pro.Common;
 using MiniDtu_Pro.Tool;
 using MiniDtu_Pro.Service;
 using MiniDtu_Pro.Entity;
-using MiniDtu_Pro.ViewModel;
 using System.Windows.Forms;
 
 using ZXing;

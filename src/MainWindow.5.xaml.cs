@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Forms;
 using MiniDtu_Pro.Common;
-using HelperClass;
 using MiniDtu_Pro.Service;
 using MiniDtu_Pro.Models;
 using System.Timers;

@@ -4,19 +4,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using MiniDtu_Pro.CustJson;
-using MiniDtu_Pro.Http;
-using MiniDtu_Pro.JumpPackEntity;
-using MiniDtu_Pro.MODBUS_RTU;
-using MiniDtu_Pro.Modbus2Aliyun;
-using MiniDtu_Pro.MqttEntity;
-using MiniDtu_Pro.Poll;
-using MiniDtu_Pro.SaveState;
-using MiniDtu_Pro.TcpEntity;
-using MiniDtu_Pro.WebSocket;
 using Microsoft.Win32;
 using MiniDtu_Pro.Common;
-using MiniDtu_Pro.Common.Model;
 using ZXing;
 
 namespace MiniDtu_Pro
@@ -496,7 +485,7 @@ namespace MiniDtu_Pro
 
         private void HttpHBackUpServerPort_TextChanged(object sender, TextChangedEventArgs e)
         {
-            UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].httpEntity.port = HttpHBackUpServerPort.Text;
+            UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].httpEntity.backUpPort = HttpHBackUpServerPort.Text;
         }
 
         private void MqttBackupEnable_Click(object sender, RoutedEventArgs e)

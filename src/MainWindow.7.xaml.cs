@@ -1,13 +1,8 @@
 using MiniDtu_Pro.Common;
-using MiniDtu_Pro.Config.Entity;
 using MiniDtu_Pro.Entity;
 using MiniDtu_Pro.Enum;
 using MiniDtu_Pro.Frm;
-using MiniDtu_Pro.Frm.NtpTimeSet;
-using MiniDtu_Pro.FwBean;
-using MiniDtu_Pro.Log;
 using MiniDtu_Pro.Service;
-using MiniDtu_Pro.Util;
 using System;
 using System.IO.Ports;using System.Windows;
 using System.Windows.Controls;
@@ -530,6 +525,8 @@ namespace MiniDtu_Pro
             otherSetFrm.ContainerShow.Children.Remove(APN_CTR);
             otherSetFrm.ContainerShow.Children.Add(APN_CTR);
             otherSetFrm.ContainerShow.Visibility = Visibility.Visible;
+            MainService.ctr_show();
+            APN_CTR.Visibility = Visibility.Visible;
         }
 
 
@@ -579,6 +576,7 @@ namespace MiniDtu_Pro
                         a = this.Left;
                         b = this.Top;
                     }
+                    MainService.ctr_show();
                     POLL_CTR.Visibility = Visibility.Visible;
                     otherSetFrm.Left = (int)(a + (this.Width / 2 - otherSetFrm.Width / 2));
                     // Unlike the APN dialog, the top follows the window's Top when not maximized,

@@ -1067,6 +1067,7 @@ namespace MiniDtu_Pro
             // UtilParam.ProductionKey and HttpServer.baseUrl values.
             otherSetFrm.ProductionKey.Text = UtilParam.ProductionKey;
             otherSetFrm.productSetCloudKey.Visibility = Visibility.Visible;
+            otherSetFrm.confirmRow.Visibility = Visibility.Visible;
 
             otherSetFrm.ProductionServer.Text = HttpServer.baseUrl; 
 

@@ -52,6 +52,7 @@ namespace MiniDtu_Pro
                         {
                             viewModel.StatusText = "串口号不能为空,请检查.";
                             viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
+                            btn_con.IsEnabled = true;
                         }
                         catch (Exception) { }
                     }), null);
@@ -77,6 +78,7 @@ namespace MiniDtu_Pro
                                 {
                                     viewModel.StatusText = "波特率不能低于600,请检查.";
                                     viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
+                                    btn_con.IsEnabled = true;
                                 }
                                 catch (Exception) { }
                             }), null);
@@ -91,6 +93,7 @@ namespace MiniDtu_Pro
                             {
                                 viewModel.StatusText = "波特率错误,请检查.";
                                 viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
+                                btn_con.IsEnabled = true;
                             }
                             catch (Exception) { }
                         }), null);

@@ -24,9 +24,7 @@ using System.Windows.Media.TextFormatting;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
 using System.Reflection.Emit;
-using MiniDtu_Pro.Print;
 using MiniDtu_Pro.Enum;
-using MiniDtu_Pro.Comm;
 using System.Windows.Forms;
 using Thread = System.Threading.Thread;
 using Button = System.Windows.Controls.Button;
@@ -53,13 +51,14 @@ namespace MiniDtu_Pro
         private const int DWMWA_WINDOW_CORNER_PREFERENCE = 33;
         
         private Dictionary<string, string> map = new Dictionary<string, string>();
-        public View.ViewModel viewModel;
         public PollCustomFrm pollCustomFrm;
         public ChildWindowIndex childWindowIndex;
 
         public MainWindow()
         {
             InitializeComponent();
+            AttachLayoutHandlers();
+            ApplyNumberInputStyle();
             viewModel = new View.ViewModel();
             DataContext = viewModel;
             MainService.mainWindow_ = this;
@@ -198,8 +197,36 @@ namespace MiniDtu_Pro
         
         private int MaxLines = UtilParam.DebugMaxLines;
         private UpgFrm upgFrm;
-        public int mode_print;
-        public OtherSetFrm otherSetFrm;
         private int ShowSet_Ctr_;
+
+        /// <summary>
+        /// 浮动面板所在区域的宽度
+        /// </summary>
+        private double ai()
+        {
+            return window_border.ActualWidth;
+        }
+
+        /// <summary>
+        /// 浮动面板所在区域的高度
+        /// </summary>
+        private double aj()
+        {
+            return window_border.ActualHeight;
+        }
+
+        /// <summary>
+        /// 主窗体的显示区域，用于居中子窗体
+        /// </summary>
+        public SystemParm GetSystemParm()
+        {
+            return new SystemParm { AreaWidth = ActualWidth, AreaHeight = ActualHeight };
+        }
+
+        public class SystemParm
+        {
+            public double AreaWidth;
+            public double AreaHeight;
+        }
     }
 }

@@ -138,8 +138,6 @@ namespace MiniDtu_Pro.Frm
 
         private void Btn_Upload_Click(object sender, RoutedEventArgs e)
         {
-            // baseUrl is static, so this address also applies to later requests made elsewhere.
-            Service.HttpServer.baseUrl = "http://203.0.113.244/";
             Service.HttpServer.createPost("/prod-api/iot/snManager/addSn", "{\"sn\":\"12345646\",\"model\":\"4grtu\",\"key\":\"asdasdasd\"}");
         }
     }

@@ -98,6 +98,7 @@ namespace MiniDtu_Pro.Frm
             serialPortDataBufferSet.Visibility = Visibility.Collapsed;
             MQTTSSLVerificationMode.Visibility = Visibility.Collapsed;
             ContainerShow.Visibility = Visibility.Collapsed;
+            confirmRow.Visibility = Visibility.Collapsed;
         }
 
         /// <summary>

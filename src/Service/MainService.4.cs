@@ -64,6 +64,8 @@ namespace MiniDtu_Pro.Service
 
         public static void setBtnEnable(MainWindow mainWindow, bool isEnable)
         {
+            // 开始新的操作时清除上一次的取消标志
+            if (!isEnable) UtilParam.is_stop_work = false;
             // Runs through the Dispatcher because callers run on worker threads, and WPF controls
             // may only be touched on their own thread.
             mainWindow.Dispatcher.Invoke(
@@ -398,7 +400,7 @@ namespace MiniDtu_Pro.Service
         /// <param name="back_char">接收指定字符串</param>
         /// <param name="timeout">超时时间</param>
         /// <returns></returns>
-        public static bool writeAT(string send_str, ref string rev_str, string back_char, int timeout)
+        public static bool writeAT(string send_str, ref string rev_str, string back_char = "", int timeout = 0)
         {
             try
             {

@@ -9,9 +9,7 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Microsoft.Win32;
 using MiniDtu_Pro.Common;
-using MiniDtu_Pro.Params;
 using MiniDtu_Pro.Service;
-using static MiniDtu_Pro.Entity.FirmInfoEntity;
 
 namespace MiniDtu_Pro.Service
 {

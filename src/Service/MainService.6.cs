@@ -2,14 +2,10 @@ using System;
 using System.Windows;
 using MiniDtu_Pro.Common;
 using System.Windows.Forms;
-using MiniDtu_Pro.Entity.WifiEntity;
 using MiniDtu_Pro.Tool;
 using MiniDtu_Pro.Entity.ConEntity;
-using MiniDtu_Pro.Entity.LoraEntity;
 using System.Windows.Media;
-using MiniDtu_Pro.Communication;
 using MiniDtu_Pro.Entity;
-using MiniDtu_Pro.Manager;
 using MiniDtu_Pro.Enum;
 
 namespace MiniDtu_Pro.Service

@@ -4,10 +4,6 @@ using MiniDtu_Pro.Common;
 using MiniDtu_Pro.Entity;
 using MiniDtu_Pro.Entity.ConEntity;
 using MiniDtu_Pro.Enum;
-using MiniDtu_Pro.Extension;
-using MiniDtu_Pro.Service.dosomething;
-using MiniDtu_Pro.Util;
-using MiniDtu_Pro.Util.Util_Encrypt;
 
 namespace MiniDtu_Pro.Service
 {

@@ -258,11 +258,7 @@ namespace MiniDtu_Pro
         #region 生产模式
         private void ProductTestEnable_Click(object sender, RoutedEventArgs e)
         {
-            UtilParam.ProductTestEnable = false;
-            if (ProductTestEnable.IsChecked == true)
-            {
-                UtilParam.ProductTestEnable = true;
-            }
+            UtilParam.ProductTestEnable = ProductTestEnable.IsChecked == true;
         }
 
         /// <summary>

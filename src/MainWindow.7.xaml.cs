@@ -250,20 +250,18 @@ namespace MiniDtu_Pro
             MainService.ctr_show();
             MQTT_SUB_CTR.Visibility = Visibility.Visible;
             MQTTSUB1Switch.IsChecked = false;
-            // Each of the four subscription rows is reset to defaults first and then overwritten
-            // from MQTTSUBTP_arr[0..3], so values from a previously viewed channel never carry
-            // over. The array must hold at least four entries.
+            // Each of the four subscription rows is loaded from MQTTSUBTP_arr[0..3]. The topic and
+            // QoS boxes are not cleared first: their change handlers would store the cleared value
+            // into the entity before it is read. The array must hold at least four entries.
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[0].enable.Equals("ON"))
             {
                 MQTTSUB1Switch.IsChecked = true;
             }
-            MQTTSUB1Theme.Text = "";
             // An empty stored topic keeps the box cleared.
             if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[0].theme.Equals(""))
             {
                 MQTTSUB1Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[0].theme;
             }
-            MQTTSUB1Qos.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[0].qos.Equals("1"))
             {
                 MQTTSUB1Qos.SelectedIndex = 1;
@@ -278,12 +276,10 @@ namespace MiniDtu_Pro
             {
                 MQTTSUB2Switch.IsChecked = true;
             }
-            MQTTSUB2Theme.Text = "";
             if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[1].theme.Equals(""))
             {
                 MQTTSUB2Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[1].theme;
             }
-            MQTTSUB2Qos.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[1].qos.Equals("1"))
             {
                 MQTTSUB2Qos.SelectedIndex = 1;
@@ -298,12 +294,10 @@ namespace MiniDtu_Pro
             {
                 MQTTSUB3Switch.IsChecked = true;
             }
-            MQTTSUB3Theme.Text = "";
             if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[2].theme.Equals(""))
             {
                 MQTTSUB3Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[2].theme;
             }
-            MQTTSUB3Qos.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[2].qos.Equals("1"))
             {
                 MQTTSUB3Qos.SelectedIndex = 1;
@@ -318,12 +312,10 @@ namespace MiniDtu_Pro
             {
                 MQTTSUB4Switch.IsChecked = true;
             }
-            MQTTSUB4Theme.Text = "";
             if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[3].theme.Equals(""))
             {
                 MQTTSUB4Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[3].theme;
             }
-            MQTTSUB4Qos.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[3].qos.Equals("1"))
             {
                 MQTTSUB4Qos.SelectedIndex = 1;
@@ -354,19 +346,17 @@ namespace MiniDtu_Pro
         {
             MainService.ctr_show();
             MQTT_PUB_CTR.Visibility = Visibility.Visible;
-            // The four publish rows follow the same reset-then-load pattern as subscriptions, over
+            // The four publish rows are loaded the same way as subscriptions, over
             // MQTTPUBTP_arr[0..3], and also load the retain flag, where only "1" selects index 1.
             MQTTPUB1Switch.IsChecked = false;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[0].enable.Equals("ON"))
             {
                 MQTTPUB1Switch.IsChecked = true;
             }
-            MQTTPUB1Theme.Text = "";
             if(!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[0].theme.Equals(""))
             {
                 MQTTPUB1Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[0].theme;
             }
-            MQTTPUB1Qos.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[0].qos.Equals("1"))
             {
                 MQTTPUB1Qos.SelectedIndex = 1;
@@ -375,7 +365,6 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB1Qos.SelectedIndex = 2;
             }
-            MQTTPUB1Reserve.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[0].resv.Equals("1"))
             {
                 MQTTPUB1Reserve.SelectedIndex = 1;
@@ -386,12 +375,10 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB2Switch.IsChecked = true;
             }
-            MQTTPUB2Theme.Text = "";
             if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[1].theme.Equals(""))
             {
                 MQTTPUB2Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[1].theme;
             }
-            MQTTPUB2Qos.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[1].qos.Equals("1"))
             {
                 MQTTPUB2Qos.SelectedIndex = 1;
@@ -400,7 +387,6 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB2Qos.SelectedIndex = 2;
             }
-            MQTTPUB2Reserve.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[1].resv.Equals("1"))
             {
                 MQTTPUB2Reserve.SelectedIndex = 1;
@@ -411,12 +397,10 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB3Switch.IsChecked = true;
             }
-            MQTTPUB3Theme.Text = "";
             if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[2].theme.Equals(""))
             {
                 MQTTPUB3Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[2].theme;
             }
-            MQTTPUB3Qos.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[2].qos.Equals("1"))
             {
                 MQTTPUB3Qos.SelectedIndex = 1;
@@ -425,7 +409,6 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB3Qos.SelectedIndex = 2;
             }
-            MQTTPUB3Reserve.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[2].resv.Equals("1"))
             {
                 MQTTPUB3Reserve.SelectedIndex = 1;
@@ -436,12 +419,10 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB4Switch.IsChecked = true;
             }
-            MQTTPUB4Theme.Text = "";
             if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[3].theme.Equals(""))
             {
                 MQTTPUB4Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[3].theme;
             }
-            MQTTPUB4Qos.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[3].qos.Equals("1"))
             {
                 MQTTPUB4Qos.SelectedIndex = 1;
@@ -450,7 +431,6 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB4Qos.SelectedIndex = 2;
             }
-            MQTTPUB4Reserve.SelectedIndex = 0;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[3].resv.Equals("1"))
             {
                 MQTTPUB4Reserve.SelectedIndex = 1;

@@ -384,13 +384,13 @@ namespace MiniDtu_Pro
         //轮询子项里的CRC设置
         private void Poll_Crc_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // This opens the same shared dialog in its CRC layout, at 700x150, with only the
+            // This opens the same shared dialog in its CRC layout, at 700x290, with only the
             // Poll_Crc panel visible.
             pollCustomFrm.Hide();
 
             pollCustomFrm.setTitle("自定义CRC 设置");
             pollCustomFrm.Width = 700;
-            pollCustomFrm.Height = 150;
+            pollCustomFrm.Height = 290;
             double main_left = 0;
             double main_top = 0;
             // Only the horizontal position is taken from the main window here. main_top stays 0,

@@ -1046,8 +1046,8 @@ namespace MiniDtu_Pro
             otherSetFrm.Hide();
             otherSetFrm.setTitle("设置上传云相关");
 
-            otherSetFrm.Width = 360;
-            otherSetFrm.Height = 150;
+            otherSetFrm.Width = 450;
+            otherSetFrm.Height = 175;
 
 
 

@@ -114,6 +114,12 @@ class DtuDevice
         else
         {
             Send(cmd + "\r\n" + Answer(cmd));
+            if (cmd == "AT+Z")
+            {
+                // The restarted device announces itself (production mode starts its test on it).
+                Thread.Sleep(500);
+                Send("open com success\r\n");
+            }
         }
     }
 

@@ -804,6 +804,7 @@ namespace MiniDtu_Pro.Frm
             up_status = 0;
 
             thread_upg = new System.Threading.Thread(new System.Threading.ThreadStart(upgBoot));
+            UtilParam.is_stop_work = false;
             thread_upg.Start();
         }
        

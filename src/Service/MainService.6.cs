@@ -2098,7 +2098,7 @@ namespace MiniDtu_Pro.Service
                                     // reply that does not match those texts stays in the stored
                                     // template. There is no check that the prefix was present, so
                                     // a reply without it is stored as received.
-                                    string dataArrStr1 = readData.Replace("AT+POLLCUSTOMJSON\r\n\r\n", "");
+                                    string dataArrStr1 = readData.Replace("AT+POLLCUSTOMJSON?\r\n\r\n", "");
                                     dataArrStr1 = dataArrStr1.Replace("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":", "");
                                     dataArrStr1 = dataArrStr1.Replace("\r\n\r\nOK\r\n", "");
                                     UtilParam.devEntity.poll.pollCustomJson.UploadReferenceFormat = dataArrStr1;

@@ -11,7 +11,7 @@ namespace MiniDtu_Pro.Tests
     public class HttpServerTests
     {
         const string Path = "/prod-api/iot/snManager/addSn";
-        const string Json = "{\"sn\":\"GCOM861234567890123\",\"model\":\"ZALDETEC-GCOM\",\"key\":\"k1\"}";
+        const string Json = "{\"sn\":\"SN0861234567890123\",\"model\":\"DTU-4G\",\"key\":\"k1\"}";
 
         [Fact]
         public void CreatePost_PostsBodyToUrlAndReturnsReply()

@@ -11,7 +11,7 @@ namespace MiniDtu_Pro.Tests
         [Fact]
         public void SendData_DeliversWholeDatagramToItsPort()
         {
-            byte[] job = Encoding.UTF8.GetBytes("{\"Type\":\"GCOM\",\"ProductName\":\"GCOM-4G\",\"Imei\":\"861234567890123\",\"Id\":\"\",\"SN\":\"GCOM861234567890123\",\"Mac\":\"\",\"IsNeutral\":0,\"PrintType\":1,\"Bakup\":\"\"}");
+            byte[] job = Encoding.UTF8.GetBytes("{\"Type\":\"DTU\",\"ProductName\":\"DTU-4G\",\"Imei\":\"861234567890123\",\"Id\":\"\",\"SN\":\"SN0861234567890123\",\"Mac\":\"\",\"IsNeutral\":0,\"PrintType\":1,\"Bakup\":\"\"}");
             using (UdpClient printer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             {
                 printer.Client.ReceiveTimeout = 10000;

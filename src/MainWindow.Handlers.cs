@@ -75,16 +75,9 @@ namespace MiniDtu_Pro
         /// </summary>
         private void ZaldetecCloudUseCtrEnable_Click(object sender, RoutedEventArgs e)
         {
-            if (zaldetecCloudUseCtrEnable.IsChecked == true)
-            {
-                comm_mode_mqtt.IsEnabled = true;
-                MQTTSSLEnableCtr.IsEnabled = true;
-            }
-            else
-            {
-                comm_mode_mqtt.IsEnabled = false;
-                MQTTSSLEnableCtr.IsEnabled = false;
-            }
+            bool unlocked = zaldetecCloudUseCtrEnable.IsChecked == true;
+            comm_mode_mqtt.IsEnabled = unlocked;
+            MQTTSSLEnableCtr.IsEnabled = unlocked;
         }
 
         /// <summary>

@@ -202,9 +202,9 @@ namespace MiniDtu_Pro
                     {
                         viewModel.ConSerialViewE.ComPort.Add(comAllPort[i]);
                     }
-                    // The first port is preselected only when more than one is found; with exactly
-                    // one port nothing is selected.
-                    if (comAllPort.Length > 1)
+                    // The new collection clears the selection, so the first port is selected again
+                    // whenever there is one.
+                    if (comAllPort.Length > 0)
                     {
                         viewModel.ConSerialViewE.SelectedComPort = 0;
                     }

@@ -1048,6 +1048,59 @@ namespace MiniDtu_Pro
                         DebugParam.readCount++;
 
 
+                        //心跳包发送方式
+                        if ((!UtilParam.devEntitRecordConfig.channelEntityArr[i].jumpPackEntity.sendType.Equals(UtilParam.devEntity.channelEntityArr[i].jumpPackEntity.sendType)) ||
+                        UtilParam.isFullUpdateOnSave)
+                        {
+                            if (UtilParam.is_show_progressBar_text)
+                            {
+                                write_lb_status("设备设置" + channel_str_arr[i] + "心跳包发送方式中...", Colors.Gray);
+                            }
+                            ATOrder heartPackTypeConfigParameters = new ATOrder()
+                            {
+                                index = 0,
+                                order_str = "AT+HEARTTP=" + UtilParam.devEntity.channelEntityArr[i].jumpPackEntity.sendType,
+                                info_str = channel_str_arr[i] + "心跳包发送方式设置",
+                                back_len = 0
+                            };
+
+                            if (!MainService.writeAT(heartPackTypeConfigParameters.order_str))
+                            {
+                                /*更新失败界面提示*/
+                                this.Dispatcher.Invoke((Action)(() =>
+                                {
+                                    try
+                                    {
+                                        viewModel.StatusText = channel_str_arr[i] + "心跳包发送方式设置失败.";
+                                        viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                    }
+                                }));
+
+                                MainService.setBtnEnable(this, true);
+                                UtilParam.workStatus = 0;
+                                UtilParam.is_uart_rev_show = true;
+                                return;
+                            }
+                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                        }
+
+                        this.Dispatcher.Invoke((Action)(() =>
+                        {
+                            try
+                            {
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            }
+                            catch (Exception ex)
+                            {
+
+                            }
+                        }));
+                        DebugParam.readCount++;
+
+
 
                         //心跳包发送间隔
                         if ((!UtilParam.devEntitRecordConfig.channelEntityArr[i].jumpPackEntity.interval.Equals(UtilParam.devEntity.channelEntityArr[i].jumpPackEntity.interval)) ||

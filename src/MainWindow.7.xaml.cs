@@ -250,18 +250,15 @@ namespace MiniDtu_Pro
             MainService.ctr_show();
             MQTT_SUB_CTR.Visibility = Visibility.Visible;
             MQTTSUB1Switch.IsChecked = false;
-            // Each of the four subscription rows is loaded from MQTTSUBTP_arr[0..3]. The topic and
-            // QoS boxes are not cleared first: their change handlers would store the cleared value
-            // into the entity before it is read. The array must hold at least four entries.
+            // Each of the four subscription rows is loaded from MQTTSUBTP_arr[0..3], every box set
+            // straight to the stored value (an empty topic empty, QoS "0" the first item), so no
+            // change handler stores another value into the channel. The array must hold at least
+            // four entries.
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[0].enable.Equals("ON"))
             {
                 MQTTSUB1Switch.IsChecked = true;
             }
-            // An empty stored topic keeps the box cleared.
-            if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[0].theme.Equals(""))
-            {
-                MQTTSUB1Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[0].theme;
-            }
+            MQTTSUB1Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[0].theme;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[0].qos.Equals("1"))
             {
                 MQTTSUB1Qos.SelectedIndex = 1;
@@ -270,16 +267,17 @@ namespace MiniDtu_Pro
             {
                 MQTTSUB1Qos.SelectedIndex = 2;
             }
+            else
+            {
+                MQTTSUB1Qos.SelectedIndex = 0;
+            }
 
             MQTTSUB2Switch.IsChecked = false;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[1].enable.Equals("ON"))
             {
                 MQTTSUB2Switch.IsChecked = true;
             }
-            if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[1].theme.Equals(""))
-            {
-                MQTTSUB2Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[1].theme;
-            }
+            MQTTSUB2Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[1].theme;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[1].qos.Equals("1"))
             {
                 MQTTSUB2Qos.SelectedIndex = 1;
@@ -288,16 +286,17 @@ namespace MiniDtu_Pro
             {
                 MQTTSUB2Qos.SelectedIndex = 2;
             }
+            else
+            {
+                MQTTSUB2Qos.SelectedIndex = 0;
+            }
 
             MQTTSUB3Switch.IsChecked = false;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[2].enable.Equals("ON"))
             {
                 MQTTSUB3Switch.IsChecked = true;
             }
-            if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[2].theme.Equals(""))
-            {
-                MQTTSUB3Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[2].theme;
-            }
+            MQTTSUB3Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[2].theme;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[2].qos.Equals("1"))
             {
                 MQTTSUB3Qos.SelectedIndex = 1;
@@ -306,16 +305,17 @@ namespace MiniDtu_Pro
             {
                 MQTTSUB3Qos.SelectedIndex = 2;
             }
+            else
+            {
+                MQTTSUB3Qos.SelectedIndex = 0;
+            }
 
             MQTTSUB4Switch.IsChecked = false;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[3].enable.Equals("ON"))
             {
                 MQTTSUB4Switch.IsChecked = true;
             }
-            if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[3].theme.Equals(""))
-            {
-                MQTTSUB4Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[3].theme;
-            }
+            MQTTSUB4Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[3].theme;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[3].qos.Equals("1"))
             {
                 MQTTSUB4Qos.SelectedIndex = 1;
@@ -323,6 +323,10 @@ namespace MiniDtu_Pro
             else if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTSUBTP_arr[3].qos.Equals("2"))
             {
                 MQTTSUB4Qos.SelectedIndex = 2;
+            }
+            else
+            {
+                MQTTSUB4Qos.SelectedIndex = 0;
             }
 
 
@@ -353,10 +357,7 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB1Switch.IsChecked = true;
             }
-            if(!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[0].theme.Equals(""))
-            {
-                MQTTPUB1Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[0].theme;
-            }
+            MQTTPUB1Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[0].theme;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[0].qos.Equals("1"))
             {
                 MQTTPUB1Qos.SelectedIndex = 1;
@@ -365,9 +366,17 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB1Qos.SelectedIndex = 2;
             }
+            else
+            {
+                MQTTPUB1Qos.SelectedIndex = 0;
+            }
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[0].resv.Equals("1"))
             {
                 MQTTPUB1Reserve.SelectedIndex = 1;
+            }
+            else
+            {
+                MQTTPUB1Reserve.SelectedIndex = 0;
             }
 
             MQTTPUB2Switch.IsChecked = false;
@@ -375,10 +384,7 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB2Switch.IsChecked = true;
             }
-            if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[1].theme.Equals(""))
-            {
-                MQTTPUB2Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[1].theme;
-            }
+            MQTTPUB2Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[1].theme;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[1].qos.Equals("1"))
             {
                 MQTTPUB2Qos.SelectedIndex = 1;
@@ -387,9 +393,17 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB2Qos.SelectedIndex = 2;
             }
+            else
+            {
+                MQTTPUB2Qos.SelectedIndex = 0;
+            }
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[1].resv.Equals("1"))
             {
                 MQTTPUB2Reserve.SelectedIndex = 1;
+            }
+            else
+            {
+                MQTTPUB2Reserve.SelectedIndex = 0;
             }
 
             MQTTPUB3Switch.IsChecked = false;
@@ -397,10 +411,7 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB3Switch.IsChecked = true;
             }
-            if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[2].theme.Equals(""))
-            {
-                MQTTPUB3Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[2].theme;
-            }
+            MQTTPUB3Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[2].theme;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[2].qos.Equals("1"))
             {
                 MQTTPUB3Qos.SelectedIndex = 1;
@@ -409,9 +420,17 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB3Qos.SelectedIndex = 2;
             }
+            else
+            {
+                MQTTPUB3Qos.SelectedIndex = 0;
+            }
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[2].resv.Equals("1"))
             {
                 MQTTPUB3Reserve.SelectedIndex = 1;
+            }
+            else
+            {
+                MQTTPUB3Reserve.SelectedIndex = 0;
             }
 
             MQTTPUB4Switch.IsChecked = false;
@@ -419,10 +438,7 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB4Switch.IsChecked = true;
             }
-            if (!UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[3].theme.Equals(""))
-            {
-                MQTTPUB4Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[3].theme;
-            }
+            MQTTPUB4Theme.Text = UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[3].theme;
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[3].qos.Equals("1"))
             {
                 MQTTPUB4Qos.SelectedIndex = 1;
@@ -431,9 +447,17 @@ namespace MiniDtu_Pro
             {
                 MQTTPUB4Qos.SelectedIndex = 2;
             }
+            else
+            {
+                MQTTPUB4Qos.SelectedIndex = 0;
+            }
             if (UtilParam.devEntity.channelEntityArr[ChannelSelection.SelectedIndex].mqttEntity.MQTTPUBTP_arr[3].resv.Equals("1"))
             {
                 MQTTPUB4Reserve.SelectedIndex = 1;
+            }
+            else
+            {
+                MQTTPUB4Reserve.SelectedIndex = 0;
             }
 
             for (int i = 0; i < 2; i++)

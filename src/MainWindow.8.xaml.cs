@@ -581,7 +581,8 @@ namespace MiniDtu_Pro
                         {
                             // Removing through PollChildS also changes pollChildrenCur, because
                             // both names refer to the same instance. The loop below then renumbers
-                            // Id as 1..n in the new order.
+                            // Id as 1..n in the new order. PollChild raises no change notice, so
+                            // the grid is given the renumbered list as a new collection.
                             viewModel.PollChildS.RemoveAt(selectedIndex);
                             ObservableCollection<PollChild> pollChildren_new = new ObservableCollection<PollChild>();
                             for (int i = 0; i < UtilParam.pollChildrenCur.Count; i++)
@@ -590,6 +591,9 @@ namespace MiniDtu_Pro
                                 pollChildren_new.Add(UtilParam.pollChildrenCur[i]);
                                 viewModel.PollChildS[i].Id = "" + (i + 1);
                             }
+                            UtilParam.pollChildrenCur = pollChildren_new;
+                            viewModel.PollChildS = UtilParam.pollChildrenCur;
+                            pollChilds.ItemsSource = viewModel.PollChildS;
                             // After a delete, the selection stays at the same index. If the last
                             // item was removed, it moves up one row. For example, deleting row 4
                             // of 4 selects row 3.

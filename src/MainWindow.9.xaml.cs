@@ -125,8 +125,8 @@ namespace MiniDtu_Pro
                 }
                 UIUtil.AddDebugText(real_str, Brushes.Blue);
 
-                // The receive buffer is not cleared before this write, so bytes already sitting in
-                // it are counted as part of this reply.
+                // Clearing the queue keeps bytes that came before this request out of the reply.
+                UtilParam.ringBufferRev.Clear();
                 UtilParam.serialOperateService.Serial.Write(b, 0, b.Length);
                 code_info = "";
 
@@ -288,6 +288,7 @@ namespace MiniDtu_Pro
                 }
                 UIUtil.AddDebugText(real_str, Brushes.Blue);
 
+                UtilParam.ringBufferRev.Clear();
                 UtilParam.serialOperateService.Serial.Write(b, 0, b.Length);
 
 
@@ -439,6 +440,7 @@ namespace MiniDtu_Pro
                 }
                 UIUtil.AddDebugText(real_str, Brushes.Blue);
 
+                UtilParam.ringBufferRev.Clear();
                 UtilParam.serialOperateService.Serial.Write(b, 0, b.Length);
 
 

@@ -292,11 +292,21 @@ namespace MiniDtu_Pro
         }
 
         /// <summary>
-        /// Runs on a worker thread. Btn_SendSelectATOrder_m re-enables the buttons and clears Busy
-        /// when it ends, so Busy is taken again before the CSQ query.
+        /// Runs on a worker thread. Enters configuration mode first, as 进入配置 does, since the
+        /// automatic test starts while the device is in transparent mode. Btn_SendSelectATOrder_m
+        /// re-enables the buttons and clears Busy when it ends, so Busy is taken again before the
+        /// CSQ query.
         /// </summary>
         private void ProductTest_m()
         {
+            if (!MainService.InAtMode())
+            {
+                write_lb_status("生产测试失败: 进入配置模式失败.", Colors.Red);
+                MainService.setBtnEnable(this, true);
+                UtilParam.workStatus = 0;
+                return;
+            }
+
             MainService.Btn_SendSelectATOrder_m((int)ATSelectCmdIndex.GetIMEI);
             if (string.IsNullOrEmpty(viewModel.IMEI))
             {

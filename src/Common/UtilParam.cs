@@ -188,7 +188,7 @@ namespace MiniDtu_Pro.Common
         /// <summary>
         /// 保存配置指令
         /// </summary>
-        public static int setATQty = 78;
+        public static int setATQty = 83;
 
         /// <summary>
         /// A UI flag with no description; like the other flags, it is plain static state.

@@ -182,6 +182,9 @@ namespace MiniDtu_Pro
                 viewModel.StatusText = "写入信息配置失败.";
                 viewModel.StatusTextForeground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 0, 0));
             }
+            // However the window is closed, the program ends: the endless loop in
+            // debugRecordShowM and the hidden dialogs would otherwise keep it running.
+            Environment.Exit(0);
         }
 
         private void btn_reflash(object sender, MouseButtonEventArgs e)

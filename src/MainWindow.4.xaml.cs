@@ -29,6 +29,46 @@ namespace MiniDtu_Pro
         #region 设置按钮处理
 
         /// <summary>
+        /// Copies the device serial settings shown in the window into devEntity.uart. Called by
+        /// the save (on its worker thread) and by the export.
+        /// </summary>
+        public void CopyDevUartFromView()
+        {
+            UtilParam.devEntity.uart.baud = viewModel.DevConSerialView.SelectedConComBaudRate;
+            // Combo box index 0 maps to 7 data bits and index 1 to 8. Any other index
+            // keeps whatever databit already held.
+            if (viewModel.DevConSerialView.SelectedConComDataBit == 0)
+            {
+                UtilParam.devEntity.uart.databit = "7";
+            }
+            else if (viewModel.DevConSerialView.SelectedConComDataBit == 1)
+            {
+                UtilParam.devEntity.uart.databit = "8";
+            }
+
+            // The default is "1" stop bit. Index 1 gives "1.5" and index 2 gives "2".
+            UtilParam.devEntity.uart.stopbit = "1";
+            if (viewModel.DevConSerialView.SelectedConStopBit == 1)
+            {
+                UtilParam.devEntity.uart.stopbit = "1.5";
+            }
+            else if (viewModel.DevConSerialView.SelectedConStopBit == 2)
+            {
+                UtilParam.devEntity.uart.stopbit = "2";
+            }
+            // The default is "NONE" parity. Index 1 gives "ODD" and index 2 gives "EVEN".
+            UtilParam.devEntity.uart.parity = "NONE";
+            if (viewModel.DevConSerialView.SelectedConComPrity == 1)
+            {
+                UtilParam.devEntity.uart.parity = "ODD";
+            }
+            else if (viewModel.DevConSerialView.SelectedConComPrity == 2)
+            {
+                UtilParam.devEntity.uart.parity = "EVEN";
+            }
+        }
+
+        /// <summary>
         /// 设置按钮处理 线程池使用
         /// </summary>
         public void Btn_SendSetATOrder_m(object index_)
@@ -101,38 +141,7 @@ namespace MiniDtu_Pro
                     // path below sets it back to true.
                     UtilParam.is_uart_rev_show = false;
                     //串口设置
-                    UtilParam.devEntity.uart.baud = viewModel.DevConSerialView.SelectedConComBaudRate;
-                    // Combo box index 0 maps to 7 data bits and index 1 to 8. Any other index
-                    // keeps whatever databit already held.
-                    if (viewModel.DevConSerialView.SelectedConComDataBit == 0)
-                    {
-                        UtilParam.devEntity.uart.databit = "7";
-                    }
-                    else if (viewModel.DevConSerialView.SelectedConComDataBit == 1)
-                    {
-                        UtilParam.devEntity.uart.databit = "8";
-                    }
-
-                    // The default is "1" stop bit. Index 1 gives "1.5" and index 2 gives "2".
-                    UtilParam.devEntity.uart.stopbit = "1";
-                    if (viewModel.DevConSerialView.SelectedConStopBit == 1)
-                    {
-                        UtilParam.devEntity.uart.stopbit = "1.5";
-                    }
-                    else if (viewModel.DevConSerialView.SelectedConStopBit == 2)
-                    {
-                        UtilParam.devEntity.uart.stopbit = "2";
-                    }
-                    // The default is "NONE" parity. Index 1 gives "ODD" and index 2 gives "EVEN".
-                    UtilParam.devEntity.uart.parity = "NONE";
-                    if (viewModel.DevConSerialView.SelectedConComPrity == 1)
-                    {
-                        UtilParam.devEntity.uart.parity = "ODD";
-                    }
-                    else if (viewModel.DevConSerialView.SelectedConComPrity == 2)
-                    {
-                        UtilParam.devEntity.uart.parity = "EVEN";
-                    }
+                    CopyDevUartFromView();
 
                     // An empty baud rate stops the save before any command is sent.
                     if (UtilParam.devEntity.uart.baud.Equals(""))

@@ -225,6 +225,7 @@ namespace MiniDtu_Pro
                             main_xp = this.Left;
                         }
                         devCloudFrm.setTitle("设备上云二维码");
+                        devCloudFrm.sn = sn;
                         // 主窗体的中心在屏幕上点X
                         devCloudFrm.Left = (int)(main_xp + this.GetSystemParm().AreaWidth / 2 - devCloudFrm.Width / 2);
                         devCloudFrm.Top = (int)(main_yp + this.GetSystemParm().AreaHeight / 2 - devCloudFrm.Height / 2 + 100);
@@ -410,6 +411,45 @@ namespace MiniDtu_Pro
 
 
         /// <summary>
+        /// Registers the serial number with the cloud service using the production key and
+        /// reports the answer. Runs on a worker thread, for 添加到云 (AddDev_cloud_m) and for the
+        /// upload button of the device-cloud window.
+        /// </summary>
+        public void AddSnToCloud(string sn)
+        {
+            write_lb_status("设备添加到云中...", Colors.Gray);
+
+            // The model read from the device is replaced with a fixed model string before
+            // registration, so the device's own model is never sent to the cloud.
+            string module = "ZALDETEC-GCOM";
+            string str = HttpServer.createPost("/prod-api/iot/snManager/addSn", "{\"sn\":\"" + sn + "\",\"model\":\"" + module + "\",\"key\":\"" + UtilParam.ProductionKey + "\"}");
+
+            // An empty response is treated as a failed request. Other responses are sorted
+            // by substrings of the server message, so changing the server's wording moves
+            // results into the final "check KEY" branch.
+            if (str.Equals(""))
+            {
+                write_lb_status("操作失败,请检查.", Colors.Red);
+                UIUtil.AddDebugText("\r\n添加云操作失败,请检查.\r\n", Brushes.Red);
+            }
+            else if (str.IndexOf("操作成功") != -1)
+            {
+                write_lb_status("设备已添加到云.", Colors.Blue);
+                UIUtil.AddDebugText("\r\n设备已添加到云.\r\n", Brushes.Blue);
+            }
+            else if (str.IndexOf("SN已存在,未被使用") != -1)
+            {
+                write_lb_status("该设备已存在云平台.", Colors.Blue);
+                UIUtil.AddDebugText("\r\n该设备已存在云平台.\r\n", Brushes.Blue);
+            }
+            else
+            {
+                write_lb_status("操作失败,请检查KEY是否正确.", Colors.Red);
+                UIUtil.AddDebugText("\r\n添加云操作失败,请检查KEY是否正确.\r\n", Brushes.Red);
+            }
+        }
+
+        /// <summary>
         /// Worker-thread routine that reads the device identity and registers the serial number
         /// with the cloud service using the production key.
         /// </summary>
@@ -513,36 +553,7 @@ namespace MiniDtu_Pro
                     UtilParam.workStatus = 0;
 
 
-                    write_lb_status("设备添加到云中...", Colors.Gray);
-
-                    // The model read from the device is replaced with a fixed model string before
-                    // registration, so the device's own model is never sent to the cloud.
-                    module = "ZALDETEC-GCOM";
-                    string str = HttpServer.createPost("/prod-api/iot/snManager/addSn", "{\"sn\":\"" + sn + "\",\"model\":\"" + module + "\",\"key\":\"" + UtilParam.ProductionKey + "\"}");
-
-                    // An empty response is treated as a failed request. Other responses are sorted
-                    // by substrings of the server message, so changing the server's wording moves
-                    // results into the final "check KEY" branch.
-                    if (str.Equals(""))
-                    {
-                        write_lb_status("操作失败,请检查.", Colors.Red);
-                        UIUtil.AddDebugText("\r\n添加云操作失败,请检查.\r\n", Brushes.Red);
-                    }
-                    else if (str.IndexOf("操作成功") != -1)
-                    {
-                        write_lb_status("设备已添加到云.", Colors.Blue);
-                        UIUtil.AddDebugText("\r\n设备已添加到云.\r\n", Brushes.Blue);
-                    }
-                    else if (str.IndexOf("SN已存在,未被使用") != -1)
-                    {
-                        write_lb_status("该设备已存在云平台.", Colors.Blue);
-                        UIUtil.AddDebugText("\r\n该设备已存在云平台.\r\n", Brushes.Blue);
-                    }
-                    else
-                    {
-                        write_lb_status("操作失败,请检查KEY是否正确.", Colors.Red);
-                        UIUtil.AddDebugText("\r\n添加云操作失败,请检查KEY是否正确.\r\n", Brushes.Red);
-                    }
+                    AddSnToCloud(sn);
 
 
                     MainService.setBtnEnable(this, true);

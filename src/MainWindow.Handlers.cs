@@ -10,6 +10,7 @@ using System.Windows.Media;
 using Microsoft.Win32;
 using MiniDtu_Pro.Common;
 using MiniDtu_Pro.Entity;
+using MiniDtu_Pro.Entity.ConEntity;
 using MiniDtu_Pro.Models;
 using MiniDtu_Pro.Service;
 using MiniDtu_Pro.Tool;
@@ -151,7 +152,9 @@ namespace MiniDtu_Pro
 
         #region 导入导出
         /// <summary>
-        /// Writes UtilParam.devEntity to a file as hex text, the same way mini_dtu.ob is written.
+        /// Writes UtilParam.devEntity to a file as hex text, the same way mini_dtu.ob is written,
+        /// after taking in what only the window holds, from where Save takes it: the serial
+        /// settings and the poll rows (the slots after them OFF, as Save sends them).
         /// </summary>
         private void ExportSet_Click(object sender, RoutedEventArgs e)
         {
@@ -166,6 +169,14 @@ namespace MiniDtu_Pro
                 if (sfd.ShowDialog(this) != true)
                 {
                     return;
+                }
+                CopyDevUartFromView();
+                UtilParam.devEntity.uart.uartfl = uart_ComPackLen.Text ?? "";
+                UtilParam.devEntity.uart.uartft = uart_ComPackTime.Text ?? "";
+                int pollRows = UtilParam.pollChildrenCur == null ? 0 : UtilParam.pollChildrenCur.Count;
+                for (int i = 0; i < UtilParam.devEntity.poll.pollChild.Length; i++)
+                {
+                    UtilParam.devEntity.poll.pollChild[i] = i < pollRows ? UtilParam.pollChildrenCur[i] : new PollChild() { Id = "" + (i + 1), Enable = "OFF" };
                 }
                 byte[] arrayBefor = Util.ObjectToBytes(UtilParam.devEntity);
                 string hexset = Util.ByteToHexStr(arrayBefor, arrayBefor.Length);

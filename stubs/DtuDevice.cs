@@ -129,6 +129,7 @@ class DtuDevice
         {
             case "AT":
             case "AT+INTOOTA":
+            case "AT+UART_CONFIG":
                 return Ok;
             case "AT+ENTM":
                 mode = "work";

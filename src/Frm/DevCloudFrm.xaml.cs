@@ -12,6 +12,11 @@ namespace MiniDtu_Pro.Frm
     /// </summary>
     public partial class DevCloudFrm : Window
     {
+        /// <summary>
+        /// 设备SN(Dev_cloud_m 读取)
+        /// </summary>
+        public string sn = "";
+
         public DevCloudFrm()
         {
             InitializeComponent();
@@ -136,9 +141,15 @@ namespace MiniDtu_Pro.Frm
             catch (Exception) { }
         }
 
+        /// <summary>
+        /// Registers the shown device as 添加到云 does, off the UI thread since the post can take
+        /// long.
+        /// </summary>
         private void Btn_Upload_Click(object sender, RoutedEventArgs e)
         {
-            Service.HttpServer.createPost("/prod-api/iot/snManager/addSn", "{\"sn\":\"12345646\",\"model\":\"4grtu\",\"key\":\"asdasdasd\"}");
+            MainWindow mainWindow = (MainWindow)Owner;
+            string devSn = sn;
+            new System.Threading.Thread(() => mainWindow.AddSnToCloud(devSn)).Start();
         }
     }
 }

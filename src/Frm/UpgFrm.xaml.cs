@@ -10,6 +10,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using System.Windows.Threading;
 
 namespace MiniDtu_Pro.Frm
 {
@@ -106,9 +107,15 @@ namespace MiniDtu_Pro.Frm
         {
             try
             {
-                // A value that does not parse as an integer is rejected and the box reverts to the
-                // last good value; zero and negatives are accepted here.
-                UtilParam.UpgFileUrlEackPagSize = Convert.ToInt32(UpgFileUrlEackPagSize.Text);
+                // A value that does not parse as a positive integer is rejected and the box reverts
+                // to the last good value.
+                int pagSize = Convert.ToInt32(UpgFileUrlEackPagSize.Text);
+                if (pagSize <= 0)
+                {
+                    UpgFileUrlEackPagSize.Text = UtilParam.UpgFileUrlEackPagSize + "";
+                    return;
+                }
+                UtilParam.UpgFileUrlEackPagSize = pagSize;
             }
             catch (Exception)
             {
@@ -126,8 +133,8 @@ namespace MiniDtu_Pro.Frm
             {
                 try
                 {
-                    // Resets up_status before calling stop, so the stop handler's wait loop on
-                    // up_status == 2 does not spin.
+                    // Resets up_status before calling stop; the stop handler waits on the worker
+                    // thread itself.
                     up_status = 0;
                     Btn_stop_upg_Click(null,null);
                 }
@@ -733,6 +740,8 @@ namespace MiniDtu_Pro.Frm
                     }
                 }
                 //线程已经结束了 
+                // A stop can end the loop while the port is at the upgrade rate.
+                UtilParam.serialOperateService.Serial.BaudRate = ConBaud;
                 upg_ing = 2;
                 up_status = 2;
             }
@@ -814,11 +823,12 @@ namespace MiniDtu_Pro.Frm
             try
             {
                
-                // Only signals the worker; it sees the flag at its next poll, so one write or
-                // delay may still finish.
+                // Signals the worker, then waits until its thread has ended; the worker's Dispatcher
+                // calls are let through meanwhile, so a write or delay already begun still finishes.
                 upg_ing = 2;
-                while (up_status == 2)
+                while (thread_upg != null && thread_upg.IsAlive)
                 {
+                    this.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
                 }
             }
             catch (Exception)

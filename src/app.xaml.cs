@@ -32,12 +32,13 @@ namespace MiniDtu_Pro
                     
                     string resourcePath = "";
 
-                    // 1. 요청된 것이 리소스라면 내 본체(exe) 안에서 꺼냄
+                    // 1. 요청된 것이 리소스라면 어셈블리가 아니므로 null 반환
                     if (resourceName == resourceRequestAssemblyName.Name)
                     {
-                        // With the exe named MiniDtu_Pro, a request for MiniDtu_Pro.resources maps
-                        // to MiniDtu_Pro.g.resources.
-                        resourcePath = myAssemblyName.Name + ".g.resources";
+                        // With the exe named MiniDtu_Pro, a request for MiniDtu_Pro.resources would
+                        // map to MiniDtu_Pro.g.resources, which is a resource blob and no assembly:
+                        // returning null lets the runtime fall back to the exe's own resources.
+                        return null;
                     }
                     else
                     {
@@ -45,7 +46,7 @@ namespace MiniDtu_Pro
                         resourcePath = resourceRequestAssemblyName.Name + ".dll";
 
                         // 문화권(Culture) 처리
-                        if (!resourceRequestAssemblyName.CultureInfo.Equals(CultureInfo.InvariantCulture))
+                        if (resourceRequestAssemblyName.CultureInfo != null && !resourceRequestAssemblyName.CultureInfo.Equals(CultureInfo.InvariantCulture))
                         {
                             // A non-invariant culture gets a folder prefix, so "fr" and Foo become
                             // fr\Foo.dll.

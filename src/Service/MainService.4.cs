@@ -244,11 +244,11 @@ namespace MiniDtu_Pro.Service
                         UIUtil.AddDebugText(">[Tx->][" + Util.getCurTimeNoDate() + "][asc]", System.Windows.Media.Brushes.Blue);
                     UIUtil.AddDebugText(send_str, System.Windows.Media.Brushes.Blue);
 
-                    // The line terminator is added to send_str itself, and the sent-byte counter
-                    // includes these two characters.
-                    send_str = send_str + "\r\n";
-                    UtilParam.serialOperateService.SerialWriteStr(send_str);
-                    mainWindow_.viewModel.SendCustViewE.ShowSendCnt = mainWindow_.viewModel.SendCustViewE.ShowSendCnt + send_str.Length;
+                    // The line terminator is added to the line sent, not to send_str, so each resend
+                    // carries one; the sent-byte counter includes these two characters.
+                    string send_line = send_str + "\r\n";
+                    UtilParam.serialOperateService.SerialWriteStr(send_line);
+                    mainWindow_.viewModel.SendCustViewE.ShowSendCnt = mainWindow_.viewModel.SendCustViewE.ShowSendCnt + send_line.Length;
 
                     long _timestampStart = Util.GetCurrentTimestamp();
                     while (true)
@@ -456,9 +456,9 @@ namespace MiniDtu_Pro.Service
                         UIUtil.AddDebugText(">[Tx->][" + Util.getCurTimeNoDate() + "][asc]", System.Windows.Media.Brushes.Blue);
                     UIUtil.AddDebugText(send_str, System.Windows.Media.Brushes.Blue);
 
-                    send_str = send_str + "\r\n";
-                    UtilParam.serialOperateService.SerialWriteStr(send_str);
-                    mainWindow_.viewModel.SendCustViewE.ShowSendCnt = mainWindow_.viewModel.SendCustViewE.ShowSendCnt + send_str.Length;
+                    string send_line = send_str + "\r\n";
+                    UtilParam.serialOperateService.SerialWriteStr(send_line);
+                    mainWindow_.viewModel.SendCustViewE.ShowSendCnt = mainWindow_.viewModel.SendCustViewE.ShowSendCnt + send_line.Length;
                     long _timestampStart = Util.GetCurrentTimestamp();
                     while (true)
                     {

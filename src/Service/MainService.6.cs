@@ -2410,12 +2410,12 @@ namespace MiniDtu_Pro.Service
                                             break;
                                         }
                                         string KeyValueTemplate = "";
-                                        // Every field after the first is appended in order with no
-                                        // separator. For example, fields "2", "x" and "y" give the
-                                        // template "xy".
+                                        // Every field after the first is joined back with the commas
+                                        // the split removed. For example, fields "2", "x" and "y" give
+                                        // the template "x,y".
                                         for (int i_dataArrSub1 = 1; i_dataArrSub1 < dataArrSub1.Length; i_dataArrSub1++)
                                         {
-                                            KeyValueTemplate += dataArrSub1[i_dataArrSub1];
+                                            KeyValueTemplate += (i_dataArrSub1 > 1 ? "," : "") + dataArrSub1[i_dataArrSub1];
                                         }
                                         UtilParam.devEntity.poll.pollChild[i_pollItem].KeyValueTemplate = KeyValueTemplate;
                                     }

@@ -93,7 +93,9 @@ namespace MiniDtu_Pro.Service
                 // Read again, since more bytes may have come after the loop's last check.
                 n = serial.BytesToRead;
                 byte[] buf = new byte[n];
-                serial.Read(buf, 0, n);
+                // Read may return fewer bytes than were reported; only those are kept.
+                n = serial.Read(buf, 0, n);
+                Array.Resize(ref buf, n);
                 for (int i = 0; i < n; i++)
                 {
                     Common.UtilParam.ringBufferRev.Enqueue(buf[i]);

@@ -126,8 +126,8 @@ namespace MiniDtu_Pro
                     file = new FileStream(Connection_Information_Folder, FileMode.Create, FileAccess.Write);
                     StreamWriter wr = new StreamWriter(file);
                     wr.Write(All_Item_Str);
+                    wr.Flush();
                     wr.Close();
-                    file.Flush();
                     file.Close();
                 }
                 else
@@ -163,8 +163,8 @@ namespace MiniDtu_Pro
                     file = new FileStream(localSetInfoPath, FileMode.Create, FileAccess.Write);
                     StreamWriter wr = new StreamWriter(file);
                     wr.Write(hexset);
+                    wr.Flush();
                     wr.Close();
-                    file.Flush();
                     file.Close();
                 }
                 else

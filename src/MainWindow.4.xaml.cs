@@ -1403,6 +1403,7 @@ namespace MiniDtu_Pro
                                     // A file of exactly 4096 bytes is accepted.
                                     if (fileLength > 4 * 1024)
                                     {
+                                        reader.Close();
                                         this.Dispatcher.Invoke((Action)(() =>
                                         {
                                             try
@@ -1527,6 +1528,7 @@ namespace MiniDtu_Pro
                                     int fileLength = (int)file.Length;
                                     if (fileLength > 4 * 1024)
                                     {
+                                        reader.Close();
                                         this.Dispatcher.Invoke((Action)(() =>
                                         {
                                             try
@@ -1643,6 +1645,7 @@ namespace MiniDtu_Pro
                                     int fileLength = (int)CRTClientCertfile.Length;
                                     if (fileLength > 4 * 1024)
                                     {
+                                        CRTClientCertreader.Close();
                                         this.Dispatcher.Invoke((Action)(() =>
                                         {
                                             try
@@ -1758,6 +1761,7 @@ namespace MiniDtu_Pro
                                     int fileLength = (int)CRTSecretKeyfile.Length;
                                     if (fileLength > 4 * 1024)
                                     {
+                                        CRTSecretKeyreader.Close();
                                         this.Dispatcher.Invoke((Action)(() =>
                                         {
                                             try
@@ -1859,6 +1863,7 @@ namespace MiniDtu_Pro
                                         int fileLength = (int)CRTPasswordfile.Length;
                                         if (fileLength > 4 * 1024)
                                         {
+                                            CRTPasswordreader.Close();
                                             this.Dispatcher.Invoke((Action)(() =>
                                             {
                                                 try
@@ -3624,7 +3629,8 @@ namespace MiniDtu_Pro
 
                     //边缘查询
 
-                    if (UtilParam.pollChildrenCur == null || UtilParam.pollChildrenCur.Count == 0)
+                    // An empty list takes the else branch, whose second loop switches every slot OFF.
+                    if (UtilParam.pollChildrenCur == null)
                     {
                         ATOrder POLLITEMConfigParameters = new ATOrder()
                         {
@@ -4373,19 +4379,22 @@ namespace MiniDtu_Pro
                         UIUtil.AddDebugText("获取通道状态失败.", Brushes.Red);
                     }
                     // The five status lines must follow the "+CHANNEL:" line, in the order A to E.
-                    if (channel_arr.Length < (index_tmp + 5 + 1))
+                    else if (channel_arr.Length < (index_tmp + 5 + 1))
                     {
                         UIUtil.AddDebugText("获取通道状态失败.", Brushes.Red);
                     }
-                    // This moves past the "+CHANNEL:" line, then reads five consecutive lines into
-                    // the channel A to E statuses.
-                    index_tmp += 1;
-                    UtilParam.channelStatus.channelAStatus = channel_arr[index_tmp++];
-                    UtilParam.channelStatus.channelBStatus = channel_arr[index_tmp++];
-                    UtilParam.channelStatus.channelCStatus = channel_arr[index_tmp++];
-                    UtilParam.channelStatus.channelDStatus = channel_arr[index_tmp++];
-                    UtilParam.channelStatus.channelEStatus = channel_arr[index_tmp++];
-                    MainService.setConStatus();
+                    else
+                    {
+                        // This moves past the "+CHANNEL:" line, then reads five consecutive lines
+                        // into the channel A to E statuses.
+                        index_tmp += 1;
+                        UtilParam.channelStatus.channelAStatus = channel_arr[index_tmp++];
+                        UtilParam.channelStatus.channelBStatus = channel_arr[index_tmp++];
+                        UtilParam.channelStatus.channelCStatus = channel_arr[index_tmp++];
+                        UtilParam.channelStatus.channelDStatus = channel_arr[index_tmp++];
+                        UtilParam.channelStatus.channelEStatus = channel_arr[index_tmp++];
+                        MainService.setConStatus();
+                    }
 
                 }
 
@@ -4458,6 +4467,7 @@ namespace MiniDtu_Pro
             catch (Exception e1)
             {
                  UtilParam.is_uart_rev_show = true;
+                write_lb_status("配置失败.", Colors.Red);
                 MainService.setBtnEnable(this, true);
                 UtilParam.workStatus = 0;
             }

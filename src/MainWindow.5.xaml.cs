@@ -458,9 +458,8 @@ namespace MiniDtu_Pro
             {
                 try
                 {
-                    // This handler clears both counters, the sent count and the received count.
+                    // Only the sent-byte counter is cleared here, as the received one has its own.
                     viewModel.SendCustViewE.ShowSendCnt = 0;
-                    viewModel.SendCustViewE.ShowRevCnt = 0;
                 }
                 catch (Exception ex)
                 {
@@ -670,9 +669,9 @@ namespace MiniDtu_Pro
             // works on the new selection.
             MainService.change_channel(ChannelSelection.SelectedIndex);
 
-            // This check differs from the mode handler. Here the cloud control is shown for
-            // channel 4 whenever the mode is not 0, not only for mode 3.
-            if (this.ChannelSelection.SelectedIndex == 4 && this.channel_mode_sel.SelectedIndex != 0)
+            // Same check as the mode handler: the cloud control is shown only for channel 4 in
+            // mode 3.
+            if (this.ChannelSelection.SelectedIndex == 4 && this.channel_mode_sel.SelectedIndex == 3)
             {
                 zaldetecCloudUseCtr.Visibility = Visibility.Visible;
             }

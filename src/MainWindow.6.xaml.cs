@@ -176,8 +176,8 @@ namespace MiniDtu_Pro
             // Writes "OFF" and grey first. They are replaced only when the branch below is taken.
             UtilParam.devEntity.poll.enable = "OFF";
             PollEnableSet.Foreground = Brushes.Gray;
-            // This tests WorkMode, not this handler's own combo.
-            if (WorkMode.SelectedIndex == 1)
+            // Tests the handler's own combo: index 1 means "ON".
+            if (((ComboBox)sender).SelectedIndex == 1)
             {
                 UtilParam.devEntity.poll.enable = "ON";
                 PollEnableSet.Foreground = Brushes.Blue;

@@ -508,13 +508,13 @@ namespace MiniDtu_Pro
             if (this.WindowState != WindowState.Maximized)
             {
                 a = this.Left;
+                b = this.Top;
             }
             // Centres the dialog horizontally on the main window. When maximized, Left is left at
             // 0, so for example a 1280-wide window and a 380-wide dialog give 0 + 640 - 190 = 450.
             otherSetFrm.Left = (int)(a + (this.Width / 2 - otherSetFrm.Width / 2));
-            // Only the vertical midpoint of the window is used here, and b stays 0 even when not
-            // maximized, so the dialog's top sits at half the window height measured from the
-            // screen origin.
+            // Only the vertical midpoint of the window is used here, so the dialog's top sits at
+            // half the window height below the window's top.
             otherSetFrm.Top = (int)((b) + (this.Height / 2));
 
 
@@ -560,7 +560,7 @@ namespace MiniDtu_Pro
         private void Poll_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // The dialog opens only when the work mode is exactly "POLL"; any other mode does
-            // nothing. Any exception, including a null WKMOD, is swallowed and no dialog appears.
+            // nothing. Any exception, including a null WKMOD, is reported in the status bar.
             try
             {
                 if (UtilParam.devEntity.poll.WKMOD.Equals("POLL"))
@@ -583,8 +583,8 @@ namespace MiniDtu_Pro
                     MainService.ctr_show();
                     POLL_CTR.Visibility = Visibility.Visible;
                     otherSetFrm.Left = (int)(a + (this.Width / 2 - otherSetFrm.Width / 2));
-                    // Unlike the APN dialog, the top follows the window's Top when not maximized,
-                    // placed 50 units below it.
+                    // Unlike the APN dialog, the top is placed 50 units below the window's Top
+                    // rather than at its vertical midpoint.
                     otherSetFrm.Top = (int)((b) + 50);
                     otherSetFrm.Owner = this;
                     otherSetFrm.ContainerShow.Visibility = Visibility.Visible;
@@ -602,7 +602,7 @@ namespace MiniDtu_Pro
             }
             catch (Exception err)
             {
-               
+                write_lb_status("边缘计算 设置打开失败.", System.Windows.Media.Colors.Red);
             }
         }
     }

@@ -393,11 +393,11 @@ namespace MiniDtu_Pro
             pollCustomFrm.Height = 290;
             double main_left = 0;
             double main_top = 0;
-            // Only the horizontal position is taken from the main window here. main_top stays 0,
-            // so Top is computed against the screen origin even when the window is not maximized.
+            // When not maximized, the dialog is centred on the main window's position.
             if (WindowState != WindowState.Maximized)
             {
                 main_left = Left;
+                main_top = Top;
             }
             pollCustomFrm.Left = (int)(main_left + this.Width / 2 - pollCustomFrm.Width / 2);
             pollCustomFrm.Top = (int)(main_top + this.Height / 2 - pollCustomFrm.Height / 2);
@@ -479,8 +479,9 @@ namespace MiniDtu_Pro
                         pollChilds.SelectedIndex = itemIndex;
                         // The list's first visual child is a Decorator wrapping the ScrollViewer,
                         // so scrolling to the end brings the new item into view. The
-                        // null-conditional calls skip the scroll if the template is not built yet.
-                        Decorator decorator = VisualTreeHelper.GetChild(pollChilds, 0) as Decorator;
+                        // child count check and null-conditional calls skip the scroll if the
+                        // template is not built yet.
+                        Decorator decorator = VisualTreeHelper.GetChildrenCount(pollChilds) > 0 ? VisualTreeHelper.GetChild(pollChilds, 0) as Decorator : null;
                         ScrollViewer scrollViewer = decorator?.Child as ScrollViewer;
                         scrollViewer?.ScrollToEnd();
                         UtilParam.workStatus = 0;

@@ -724,9 +724,9 @@ namespace MiniDtu_Pro
                         {
 
 
-                            // FileMode.Create overwrites any existing file with the same name. The
-                            // log is written in GB2312 encoding.
-                            UtilParam.fs = new System.IO.FileStream(path_cur, System.IO.FileMode.Create, System.IO.FileAccess.Write);
+                            // FileMode.Append keeps what an earlier save in this session wrote to
+                            // the same file. The log is written in GB2312 encoding.
+                            UtilParam.fs = new System.IO.FileStream(path_cur, System.IO.FileMode.Append, System.IO.FileAccess.Write);
                             //定义一个StreamWriter对象，然后启用GB2312编码表，进行文本输写
                             UtilParam.sr = new System.IO.StreamWriter(UtilParam.fs, Encoding.GetEncoding("GB2312"));
                         }
@@ -752,6 +752,7 @@ namespace MiniDtu_Pro
             catch (Exception e1)
             {
                 UtilParam.isSaveDebugRec = false;
+                debug_rec_save.IsChecked = false;
                 if (UtilParam.sr != null)
                     UtilParam.sr.Close();
                 if (UtilParam.fs != null)

@@ -137,10 +137,9 @@ namespace MiniDtu_Pro
             {
                 try
                 {
-                    // Centres the panel using its width and height from before the new size is
-                    // applied, so a size change lands off centre until the next call.
-                    Canvas.SetLeft(SubShowContent, (ai() - SubShowContent.Width) / 2);
-                    Canvas.SetTop(SubShowContent, (aj() - SubShowContent.Height) / 2);
+                    // Centres the panel using the new width and height.
+                    Canvas.SetLeft(SubShowContent, (ai() - width) / 2);
+                    Canvas.SetTop(SubShowContent, (aj() - height) / 2);
                     SubShowContent.Width = width;
                     SubShowContent.Height = height;
                     SubShowCtr.Width = width - 2;

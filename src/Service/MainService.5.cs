@@ -291,7 +291,7 @@ namespace MiniDtu_Pro.Service
                     // skip scrolling when the template is not applied yet or has another shape.
                     if (UtilParam.pollChildrenCur.Count > 1)
                     {
-                        var bd = VisualTreeHelper.GetChild(mainWindow_.pollChilds, 0) as Decorator;
+                        var bd = VisualTreeHelper.GetChildrenCount(mainWindow_.pollChilds) > 0 ? VisualTreeHelper.GetChild(mainWindow_.pollChilds, 0) as Decorator : null;
                         if (bd != null)
                         {
                             ScrollViewer sv = bd.Child as ScrollViewer;

@@ -704,11 +704,11 @@ namespace MiniDtu_Pro
 
 
 
-                        // The file name is made once from GetLastCompileTimeSave and reused for
+                        // The file name is made once from GetSaveFileTimestamp and reused for
                         // later saves, until the file is found locked.
                         if (UtilParam.save_debug_rec_folder_url.Equals(""))
                         {
-                            UtilParam.save_debug_rec_folder_url = Util.GetLastCompileTimeSave() + "";
+                            UtilParam.save_debug_rec_folder_url = Util.GetSaveFileTimestamp() + "";
 
                         }
 
@@ -717,7 +717,7 @@ namespace MiniDtu_Pro
                         if (Util.IsFileLocked(path_cur))
                         {
 
-                            UtilParam.save_debug_rec_folder_url = Util.GetLastCompileTimeSave() + "";
+                            UtilParam.save_debug_rec_folder_url = Util.GetSaveFileTimestamp() + "";
                             path_cur = UtilParam.save_debug_rec_folder + "\\" + UtilParam.save_debug_rec_folder_url + ".txt";
 
                         }

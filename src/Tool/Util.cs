@@ -130,7 +130,7 @@ namespace MiniDtu_Pro.Tool
         /// <summary>
         /// 保存日志用的文件名时间戳(每次调用都不同)
         /// </summary>
-        public static string GetLastCompileTimeSave()
+        public static string GetSaveFileTimestamp()
         {
             return DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + "_" + Interlocked.Increment(ref saveStampCnt);
         }

@@ -319,7 +319,7 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return false;
                                 }
-                                Util.delayUs(1);
+                                Util.delayMs(1);
                          }
 
 
@@ -455,7 +455,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return false;
                             }
-                            Util.delayUs(1);
+                            Util.delayMs(1);
                         }
 
                         // A match needs at least three bytes equal to the head of the frame just
@@ -464,7 +464,7 @@ namespace MiniDtu_Pro
                         // traffic.
                         if (tlj.Count >= 3 && tlj[0] == send_temp[0] && tlj[1] == send_temp[1] && tlj[2] == send_temp[2])
                         {
-                            Util.delayUs(charTime);
+                            Util.delayMs(charTime);
                             UtilParam.ringBufferRev.Clear();
                             UtilParam.is_uart_rev_show = true;
                             Tool.UIUtil.AddDebugText("串口波特率匹配成功.", (Brush)Brushes.Green);

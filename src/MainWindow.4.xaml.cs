@@ -114,7 +114,7 @@ namespace MiniDtu_Pro
 
                 // This pause after the mode check, and after every write below, uses the same
                 // packageIntervalPeriod spacing between commands.
-                Util.delayUs(UtilParam.packageIntervalPeriod);
+                Util.delayMs(UtilParam.packageIntervalPeriod);
 
                 write_lb_status("操作中...", Colors.Gray);
                 this.Dispatcher.Invoke((Action)(() =>
@@ -200,7 +200,7 @@ namespace MiniDtu_Pro
                             return;
                         }
 
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
 
                     this.Dispatcher.Invoke((Action)(() =>
@@ -294,7 +294,7 @@ namespace MiniDtu_Pro
                             UtilParam.is_uart_rev_show = true;
                             return;
                         }
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
                     this.Dispatcher.Invoke((Action)(() =>
                     {
@@ -377,7 +377,7 @@ namespace MiniDtu_Pro
                             UtilParam.is_uart_rev_show = true;
                             return;
                         }
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
 
                     this.Dispatcher.Invoke((Action)(() =>
@@ -466,7 +466,7 @@ namespace MiniDtu_Pro
                             UtilParam.is_uart_rev_show = true;
                             return;
                         }
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
 
                     this.Dispatcher.Invoke((Action)(() =>
@@ -534,7 +534,7 @@ namespace MiniDtu_Pro
                             UtilParam.is_uart_rev_show = true;
                             return;
                         }
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
 
                     this.Dispatcher.Invoke((Action)(() =>
@@ -603,7 +603,7 @@ namespace MiniDtu_Pro
                             UtilParam.is_uart_rev_show = true;
                             return;
                         }
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
 
                     this.Dispatcher.Invoke((Action)(() =>
@@ -672,7 +672,7 @@ namespace MiniDtu_Pro
                             UtilParam.is_uart_rev_show = true;
                             return;
                         }
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
 
                     this.Dispatcher.Invoke((Action)(() =>
@@ -738,7 +738,7 @@ namespace MiniDtu_Pro
                             UtilParam.is_uart_rev_show = true;
                             return;
                         }
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
 
                         this.Dispatcher.Invoke((Action)(() =>
                         {
@@ -790,7 +790,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return;
                             }
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -842,7 +842,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return;
                             }
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -894,7 +894,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return;
                             }
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -987,7 +987,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return;
                             }
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -1040,7 +1040,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return;
                             }
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -1093,7 +1093,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return;
                             }
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -1147,7 +1147,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return;
                             }
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
 
                         }
 
@@ -1201,7 +1201,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -1290,7 +1290,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
 
@@ -1345,7 +1345,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -1483,7 +1483,7 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return;
                                 }
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
 
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
@@ -1604,7 +1604,7 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return;
                                 }
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
 
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
@@ -1721,7 +1721,7 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return;
                                 }
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
                                     try
@@ -1837,7 +1837,7 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return;
                                 }
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
                                     try
@@ -1939,7 +1939,7 @@ namespace MiniDtu_Pro
                                         UtilParam.is_uart_rev_show = true;
                                         return;
                                     }
-                                    Util.delayUs(UtilParam.packageIntervalPeriod);
+                                    Util.delayMs(UtilParam.packageIntervalPeriod);
                                 }
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
@@ -1986,7 +1986,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                             this.Dispatcher.Invoke((Action)(() =>
                             {
                                 try
@@ -2045,7 +2045,7 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return;
                                 }
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
 
                             }
                             this.Dispatcher.Invoke((Action)(() =>
@@ -2100,7 +2100,7 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return;
                                 }
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                             }
                             this.Dispatcher.Invoke((Action)(() =>
                             {
@@ -2159,7 +2159,7 @@ namespace MiniDtu_Pro
                                     return;
                                 }
 
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
 
                             }
 
@@ -2220,7 +2220,7 @@ namespace MiniDtu_Pro
                                     return;
                                 }
 
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
 
                             }
 
@@ -2275,7 +2275,7 @@ namespace MiniDtu_Pro
                                     return;
                                 }
 
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
 
                             }
 
@@ -2329,7 +2329,7 @@ namespace MiniDtu_Pro
                                     return;
                                 }
 
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                             }
 
                             this.Dispatcher.Invoke((Action)(() =>
@@ -2382,7 +2382,7 @@ namespace MiniDtu_Pro
                                     return;
                                 }
 
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
 
                             }
 
@@ -2437,7 +2437,7 @@ namespace MiniDtu_Pro
                                     return;
                                 }
 
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                             }
 
                             this.Dispatcher.Invoke((Action)(() =>
@@ -2518,7 +2518,7 @@ namespace MiniDtu_Pro
                                     return;
                                 }
 
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                             }
 
 
@@ -2578,7 +2578,7 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return;
                                 }
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
 
                             }
 
@@ -2631,7 +2631,7 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return;
                                 }
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                             }
 
                             this.Dispatcher.Invoke((Action)(() =>
@@ -2682,7 +2682,7 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return;
                                 }
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                             }
 
                             this.Dispatcher.Invoke((Action)(() =>
@@ -2734,7 +2734,7 @@ namespace MiniDtu_Pro
                                     return;
                                 }
 
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                             }
 
 
@@ -2789,7 +2789,7 @@ namespace MiniDtu_Pro
                                     return;
                                 }
 
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                             }
 
 
@@ -2848,7 +2848,7 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return;
                                 }
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                             }
 
                             this.Dispatcher.Invoke((Action)(() =>
@@ -2922,7 +2922,7 @@ namespace MiniDtu_Pro
                                         return;
                                     }
 
-                                    Util.delayUs(UtilParam.packageIntervalPeriod);
+                                    Util.delayMs(UtilParam.packageIntervalPeriod);
                                 }
                             }
                             this.Dispatcher.Invoke((Action)(() =>
@@ -2992,7 +2992,7 @@ namespace MiniDtu_Pro
                                         return;
                                     }
 
-                                    Util.delayUs(UtilParam.packageIntervalPeriod);
+                                    Util.delayMs(UtilParam.packageIntervalPeriod);
                                 }
                             }
                             this.Dispatcher.Invoke((Action)(() =>
@@ -3048,7 +3048,7 @@ namespace MiniDtu_Pro
                                     return;
                                 }
 
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                             }
 
                             this.Dispatcher.Invoke((Action)(() =>
@@ -3107,7 +3107,7 @@ namespace MiniDtu_Pro
                             return;
                         }
 
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
 
                     this.Dispatcher.Invoke((Action)(() =>
@@ -3170,7 +3170,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -3397,7 +3397,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -3450,7 +3450,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -3503,7 +3503,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -3556,7 +3556,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -3609,7 +3609,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                         this.Dispatcher.Invoke((Action)(() =>
@@ -3696,7 +3696,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return;
                             }
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                             ATOrder POLLFORMULAConfigParameters = new ATOrder()
                             {
                                 index = 0,
@@ -3724,7 +3724,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return;
                             }
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
 
                             ATOrder POLLITEMWARNConfigParameters = new ATOrder()
                             {
@@ -3754,7 +3754,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
 
                             ATOrder POLLITEMREPLAYConfigParameters = new ATOrder()
                             {
@@ -3784,7 +3784,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
 
                             ATOrder POLLITEMREPLAYConfigParameters2 = new ATOrder()
                             {
@@ -3813,7 +3813,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return;
                             }
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
 
                         }
 
@@ -3847,7 +3847,7 @@ namespace MiniDtu_Pro
                                 UtilParam.is_uart_rev_show = true;
                                 return;
                             }
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
 
                     }
@@ -3867,7 +3867,7 @@ namespace MiniDtu_Pro
 
 
                     // An extra gap follows the poll items before the location command.
-                    Util.delayUs(UtilParam.packageIntervalPeriod);
+                    Util.delayMs(UtilParam.packageIntervalPeriod);
 
                     //定位配置
                     if ((!UtilParam.devEntitRecordConfig.locate.Enable.Equals(UtilParam.devEntity.locate.Enable)) ||
@@ -3909,7 +3909,7 @@ namespace MiniDtu_Pro
                             return;
                         }
 
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
                     this.Dispatcher.Invoke((Action)(() =>
                     {
@@ -3961,7 +3961,7 @@ namespace MiniDtu_Pro
                             return;
                         }
 
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
                     this.Dispatcher.Invoke((Action)(() =>
                     {
@@ -4014,7 +4014,7 @@ namespace MiniDtu_Pro
                             UtilParam.is_uart_rev_show = true;
                             return;
                         }
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
                     this.Dispatcher.Invoke((Action)(() =>
                     {
@@ -4135,7 +4135,7 @@ namespace MiniDtu_Pro
                             }
 
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
                     }
                     if (UtilParam.devEntity.pMCONF.PMMODE.Equals("2"))
@@ -4241,7 +4241,7 @@ namespace MiniDtu_Pro
                                 return;
                             }
 
-                            Util.delayUs(UtilParam.packageIntervalPeriod);
+                            Util.delayMs(UtilParam.packageIntervalPeriod);
                         }
                     }
                     //低功耗模式
@@ -4281,7 +4281,7 @@ namespace MiniDtu_Pro
                             return;
                         }
 
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
 
                     //无数据重启时间
@@ -4321,7 +4321,7 @@ namespace MiniDtu_Pro
                             return;
                         }
 
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
 
 

@@ -413,7 +413,7 @@ namespace MiniDtu_Pro
         {
             try
             {
-                Util.delayUs(5);
+                Util.delayMs(5);
 
                 // The shared list is created lazily on first use. viewModel.PollChildS is pointed
                 // at the same instance, so a later add through the view model also shows up in
@@ -564,7 +564,7 @@ namespace MiniDtu_Pro
         {
             try
             {
-                Util.delayUs(1);
+                Util.delayMs(1);
 
                 this.Dispatcher.Invoke(new Action(delegate
                 {
@@ -688,7 +688,7 @@ namespace MiniDtu_Pro
         {
             try
             {
-                Util.delayUs(1);
+                Util.delayMs(1);
                 this.Dispatcher.Invoke(new Action(delegate
                 {
                     if (viewModel.PollChildS != null)

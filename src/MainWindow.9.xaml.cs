@@ -133,7 +133,7 @@ namespace MiniDtu_Pro
                 int i = 0;
                 // The countdown runs from revTimeOut to -1, one poll per step. That is about
                 // revTimeOut + 2 polls, with a short delay between each. The real wait time
-                // depends on how long delayUs actually takes.
+                // depends on how long delayMs actually takes.
                 int len = UtilParam.revTimeOut;
                 bool status = false;
                 int real_len = 53;
@@ -171,7 +171,7 @@ namespace MiniDtu_Pro
                         break;
                     }
                     len--;
-                    Util.delayUs(1);//1微秒
+                    Util.delayMs(1);//1微秒
                 }
 
                 if (status)
@@ -330,7 +330,7 @@ namespace MiniDtu_Pro
                         break;
                     }
                     len--;
-                    Util.delayUs(1);//1微秒
+                    Util.delayMs(1);//1微秒
                 }
 
                 if (status)
@@ -520,7 +520,7 @@ namespace MiniDtu_Pro
                         break;
                     }
                     len--;
-                    Util.delayUs(1);//1微秒
+                    Util.delayMs(1);//1微秒
                 }
 
                 string sn = "";

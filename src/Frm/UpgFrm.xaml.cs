@@ -251,7 +251,7 @@ namespace MiniDtu_Pro.Frm
                         ret = true;
                         break;
                     }
-                    // cnt starts at revTimeOut and counts down once per Util.delayUs(1) poll, so
+                    // cnt starts at revTimeOut and counts down once per Util.delayMs(1) poll, so
                     // the wait lasts about revTimeOut polls.
                     if (cnt < 0)
                     {
@@ -260,7 +260,7 @@ namespace MiniDtu_Pro.Frm
                         break;
                     }
                     cnt--;
-                    Util.delayUs(1);
+                    Util.delayMs(1);
                 }
 
                 return ret;
@@ -380,7 +380,7 @@ namespace MiniDtu_Pro.Frm
 
 
                                 MainService.InAtMode();
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
 
                                 // No reply to the upgrade command: retry from step A up to three
                                 // times, then try the "begin" handshake anyway before giving up.
@@ -489,7 +489,7 @@ namespace MiniDtu_Pro.Frm
                                         up_status = 2;
                                         break;
                                     }
-                                    Util.delayUs(1);
+                                    Util.delayMs(1);
                                 }
                             }
                             if (UtilParam.serialOperateService.Serial != null && UtilParam.serialOperateService.Serial.IsOpen)
@@ -545,7 +545,7 @@ namespace MiniDtu_Pro.Frm
                                     }
 
                                     cnt--;
-                                    Util.delayUs(1);
+                                    Util.delayMs(1);
                                 }
 
                                 if (!ret)
@@ -626,7 +626,7 @@ namespace MiniDtu_Pro.Frm
                                     up_status = 2;
                                     return;
                                 }
-                                Util.delayUs(1);
+                                Util.delayMs(1);
                             }
 
                             string st = "";
@@ -667,7 +667,7 @@ namespace MiniDtu_Pro.Frm
                                 }
 
                                 cnt--;
-                                Util.delayUs(1);
+                                Util.delayMs(1);
                             }
 
                             // On timeout step stays C and the loop waits again; it has no retry
@@ -676,7 +676,7 @@ namespace MiniDtu_Pro.Frm
                             {
 
                                 step = STEP_CFG_D_UPDATE;
-                                Util.delayUs(UtilParam.packageIntervalPeriod);
+                                Util.delayMs(UtilParam.packageIntervalPeriod);
                             }
                             break;
                             }

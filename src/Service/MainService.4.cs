@@ -133,7 +133,7 @@ namespace MiniDtu_Pro.Service
 
                 // Pause for packageIntervalPeriod between the mode check and the real command, so
                 // the two are not sent back to back.
-                Util.delayUs(UtilParam.packageIntervalPeriod);
+                Util.delayMs(UtilParam.packageIntervalPeriod);
                 string rev_s = "";
                 if (writeAT(AT_ORDER, ref rev_s, "", 0))
                 {
@@ -196,7 +196,7 @@ namespace MiniDtu_Pro.Service
                 }
                 // Same order as the read path: port open, then configuration-mode check, then the
                 // interval pause, then the command. The raw reply is returned through back_str.
-                Util.delayUs(UtilParam.packageIntervalPeriod);
+                Util.delayMs(UtilParam.packageIntervalPeriod);
                 string str = "";
                 bool flag = writeAT(orderCode, ref str, "", 0);
                 back_str = str;
@@ -280,7 +280,7 @@ namespace MiniDtu_Pro.Service
                                     UtilParam.is_uart_rev_show = true;
                                     return false;
                                 }
-                                Util.delayUs(1);
+                                Util.delayMs(1);
                                 if (revCount == UtilParam.ringBufferRev.Count)
                                 {
                                     _revTimeout2 = UtilParam.revTimeOut;
@@ -346,7 +346,7 @@ namespace MiniDtu_Pro.Service
                             disposeF = false;
                             break;
                         }
-                        Util.delayUs(1);
+                        Util.delayMs(1);
                     }
                     // Received bytes are echoed to the debug log here, in hex or UTF-8, only while
                     // is_uart_rev_show is false. This flag is cleared before sending, so a reply
@@ -478,7 +478,7 @@ namespace MiniDtu_Pro.Service
                                     UtilParam.is_uart_rev_show = true;
                                     return false;
                                 }
-                                Util.delayUs(1);
+                                Util.delayMs(1);
                                 if (revCount == UtilParam.ringBufferRev.Count)
                                 {
                                     _revTimeout2 = UtilParam.revTimeOut;
@@ -566,7 +566,7 @@ namespace MiniDtu_Pro.Service
                             backObj = false;
                             break;
                         }
-                        Util.delayUs(1);
+                        Util.delayMs(1);
                     }
                     if (!UtilParam.is_uart_rev_show)
                     {

@@ -67,7 +67,7 @@ namespace MiniDtu_Pro.Service
                 }
                 // Spaces the first read command from the mode check by packageIntervalPeriod. The
                 // same pause is used between every command below.
-                Util.delayUs(UtilParam.packageIntervalPeriod);
+                Util.delayMs(UtilParam.packageIntervalPeriod);
 
                 // channelStr, channelName and socketStr are indexed together by i_socket. All
                 // three must keep the same length and channel order. socketStr.Length sets how
@@ -129,7 +129,7 @@ namespace MiniDtu_Pro.Service
                     {
                         // Pause before the channel switch, so the switch command is spaced from
                         // the previous order's reply.
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                         string readDatastr = "";
                         // Sends the AT+CHANNELx? query for the current i_socket. readDatastr
                         // receives its reply, which carries this channel's enable, type and send
@@ -199,7 +199,7 @@ namespace MiniDtu_Pro.Service
 
                   
                         // Pause after the switch, before the block's first order is written.
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
                     string readData = "";
                     // Sends the order and collects its reply into readData. When writeAT reports
@@ -2673,7 +2673,7 @@ namespace MiniDtu_Pro.Service
 
 
                         // Pause after each successful order, before the next command is sent.
-                        Util.delayUs(UtilParam.packageIntervalPeriod);
+                        Util.delayMs(UtilParam.packageIntervalPeriod);
                     }
                     else
                     {

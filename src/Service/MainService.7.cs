@@ -171,7 +171,7 @@ namespace MiniDtu_Pro.Service
 
                 int rev_len_new = 0;
                 // Counts empty passes and resets whenever data arrives, so the wait ends after
-                // about revTimeOutT+1 quiet passes in a row, each paced by delayUs(1).
+                // about revTimeOutT+1 quiet passes in a row, each paced by delayMs(1).
                 int timeout = Common.UtilParam.revTimeOutT;
 
                 System.Collections.Generic.List<byte> rev_data_all = new System.Collections.Generic.List<byte>();
@@ -211,7 +211,7 @@ namespace MiniDtu_Pro.Service
                     {
                         break;
                     }
-                    Tool.Util.delayUs(1);
+                    Tool.Util.delayMs(1);
                 }
 
                 if (!Common.UtilParam.is_uart_rev_show)

@@ -29,7 +29,7 @@ namespace MiniDtu_Pro.Service
 
                     // Waits one package interval before each write, so "+++" is not merged with
                     // data sent just before it, and "a" is not sent too soon after "+++".
-                    Tool.Util.delayUs(UtilParam.packageIntervalPeriod);
+                    Tool.Util.delayMs(UtilParam.packageIntervalPeriod);
                     string buff = pollCmd[i];
                     string readBuff = "";
                     bool writeResult = false;

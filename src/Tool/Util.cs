@@ -19,7 +19,7 @@ namespace MiniDtu_Pro.Tool
         /// <summary>
         /// 等待指定毫秒数(各等待循环按每单位约1ms计时，Sleep 的系统时钟精度不够，故用计时器)
         /// </summary>
-        public static void delayUs(double ms)
+        public static void delayMs(double ms)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (sw.Elapsed.TotalMilliseconds < ms)

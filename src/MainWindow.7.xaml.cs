@@ -197,7 +197,7 @@ namespace MiniDtu_Pro
 
         private void MqttWill_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            MainService.ctr_show();
+            MainService.ctr_hide();
             MQTT_WILL_CTR.Visibility = Visibility.Visible;
             // showSubContent and the Visible assignment run twice in a row; the second pass
             // repeats the first with the same title and size.
@@ -247,7 +247,7 @@ namespace MiniDtu_Pro
 
         private void MqttSub_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            MainService.ctr_show();
+            MainService.ctr_hide();
             MQTT_SUB_CTR.Visibility = Visibility.Visible;
             MQTTSUB1Switch.IsChecked = false;
             // Each of the four subscription rows is loaded from MQTTSUBTP_arr[0..3], every box set
@@ -348,7 +348,7 @@ namespace MiniDtu_Pro
         /// <param name="e"></param>
         private void MqttPub_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            MainService.ctr_show();
+            MainService.ctr_hide();
             MQTT_PUB_CTR.Visibility = Visibility.Visible;
             // The four publish rows are loaded the same way as subscriptions, over
             // MQTTPUBTP_arr[0..3], and also load the retain flag, where only "1" selects index 1.
@@ -529,7 +529,7 @@ namespace MiniDtu_Pro
             otherSetFrm.ContainerShow.Children.Remove(APN_CTR);
             otherSetFrm.ContainerShow.Children.Add(APN_CTR);
             otherSetFrm.ContainerShow.Visibility = Visibility.Visible;
-            MainService.ctr_show();
+            MainService.ctr_hide();
             APN_CTR.Visibility = Visibility.Visible;
         }
 
@@ -580,7 +580,7 @@ namespace MiniDtu_Pro
                         a = this.Left;
                         b = this.Top;
                     }
-                    MainService.ctr_show();
+                    MainService.ctr_hide();
                     POLL_CTR.Visibility = Visibility.Visible;
                     otherSetFrm.Left = (int)(a + (this.Width / 2 - otherSetFrm.Width / 2));
                     // Unlike the APN dialog, the top is placed 50 units below the window's Top

@@ -73,7 +73,7 @@ namespace MiniDtu_Pro.Service
         /// <summary>
         /// 隐藏各控制面板
         /// </summary>
-        public static void ctr_show()
+        public static void ctr_hide()
         {
             try
             {

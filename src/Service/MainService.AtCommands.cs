@@ -227,7 +227,7 @@ namespace MiniDtu_Pro.Service
                 int revCount = 0;
                 int _revTimeout = UtilParam.revTimeOut;
                 int _revTimeoutOriginal = _revTimeout;
-                bool disposeF = false;
+                bool isReplyOk = false;
                 List<byte> list_rev2 = new List<byte>();
                 // Sends up to send_resend times. It stops at the first attempt that sees the
                 // terminator; disconnect, stop request, idle timeout or overflow on one attempt
@@ -308,30 +308,30 @@ namespace MiniDtu_Pro.Service
                         // stop request. Both end the current attempt as a failure.
                         if (UtilParam.conStatus == 0)
                         {
-                            disposeF = false;
+                            isReplyOk = false;
                             break;
                         }
                         if (UtilParam.is_stop_work)
                         {
-                            disposeF = false;
+                            isReplyOk = false;
                             break;
                         }
                         if (revStr.IndexOf("\r\nOK\r\n") != -1)
                         {
-                            disposeF = true;
+                            isReplyOk = true;
                             break;
                         }
                         if (_revTimeout < 0)
                         {
                             Console.WriteLine("超时退");
-                            disposeF = false;
+                            isReplyOk = false;
                             break;
                         }
                         // Caps the size of one reply at MAX_REV_LEG bytes, so a device that keeps
                         // streaming cannot hold the loop until max_timeout.
                         if (list_rev2.Count > UtilParam.MAX_REV_LEG)
                         {
-                            disposeF = false;
+                            isReplyOk = false;
                             break;
                         }
                         // The idle countdown only falls on polls that found nothing. With
@@ -343,7 +343,7 @@ namespace MiniDtu_Pro.Service
                         }
                         if (UtilParam.conStatus == 0)
                         {
-                            disposeF = false;
+                            isReplyOk = false;
                             break;
                         }
                         Util.delayMs(1);
@@ -375,7 +375,7 @@ namespace MiniDtu_Pro.Service
                     // The per-attempt buffer is cleared so a retry matches and logs only its own
                     // reply. revStr is not cleared and carries over between attempts.
                     list_rev2 = new List<byte>();
-                    if (disposeF)
+                    if (isReplyOk)
                     {
                         break;
                     }
@@ -383,7 +383,7 @@ namespace MiniDtu_Pro.Service
                 // Every exit path sets is_uart_rev_show back to true, so the general receive
                 // display resumes after the exchange.
                 UtilParam.is_uart_rev_show = true;
-                return disposeF;
+                return isReplyOk;
             }
             catch (Exception)
             {
@@ -442,7 +442,7 @@ namespace MiniDtu_Pro.Service
 
                 UtilParam.is_uart_rev_show = false;
                 int revCount = 0;
-                bool backObj = false;
+                bool isReplyOk = false;
                 List<byte> list_rev2 = new List<byte>();
                 for (int i = 0; i < UtilParam.send_resend; i++)
                 {
@@ -504,32 +504,32 @@ namespace MiniDtu_Pro.Service
                         }
                         if (UtilParam.conStatus == 0)
                         {
-                            backObj = false;
+                            isReplyOk = false;
                             break;
                         }
                         if (UtilParam.is_stop_work)
                         {
-                            backObj = false;
+                            isReplyOk = false;
                             break;
                         }
                         // The reply counts as done as soon as back_char appears anywhere in the
                         // accumulated text, including text from earlier attempts.
                         if (rev_str.IndexOf(back_char) != -1)
                         {
-                            backObj = true;
+                            isReplyOk = true;
                             break;
                         }
                         if (timeout < 0)
                         {
                             Console.WriteLine("超时退");
-                            backObj = false;
+                            isReplyOk = false;
                             break;
                         }
                         if (isSelectATOrder)
                         {
                             if (list_rev2.Count > 6)
                             {
-                                backObj = false;
+                                isReplyOk = false;
                                 break;
                             }
                         }
@@ -537,7 +537,7 @@ namespace MiniDtu_Pro.Service
                         {
                             if (list_rev2.Count > 6)
                             {
-                                backObj = false;
+                                isReplyOk = false;
                                 break;
                             }
                         }
@@ -548,13 +548,13 @@ namespace MiniDtu_Pro.Service
                                 // For "+++", the reply is judged once more than one byte has
                                 // arrived: success only if the first byte is 0x4F, the ASCII
                                 // letter 'O'. The exchange ends there whatever the byte is.
-                                backObj = (list_rev2[0] == 0x4f);
+                                isReplyOk = (list_rev2[0] == 0x4f);
                                 break;
                             }
                         }
                         if (list_rev2.Count > UtilParam.MAX_REV_LEG)
                         {
-                            backObj = false;
+                            isReplyOk = false;
                             break;
                         }
                         if (revCount == 0)
@@ -563,7 +563,7 @@ namespace MiniDtu_Pro.Service
                         }
                         if (UtilParam.conStatus == 0)
                         {
-                            backObj = false;
+                            isReplyOk = false;
                             break;
                         }
                         Util.delayMs(1);
@@ -589,13 +589,13 @@ namespace MiniDtu_Pro.Service
                         }
                     }
                     list_rev2 = new List<byte>();
-                    if (backObj)
+                    if (isReplyOk)
                     {
                         break;
                     }
                 }
                 UtilParam.is_uart_rev_show = true;
-                return backObj;
+                return isReplyOk;
             }
             catch (Exception)
             {

@@ -228,7 +228,7 @@ namespace MiniDtu_Pro.Service
                 int _revTimeout = UtilParam.revTimeOut;
                 int _revTimeoutOriginal = _revTimeout;
                 bool isReplyOk = false;
-                List<byte> list_rev2 = new List<byte>();
+                List<byte> list_rev_all = new List<byte>();
                 // Sends up to send_resend times. It stops at the first attempt that sees the
                 // terminator; disconnect, stop request, idle timeout or overflow on one attempt
                 // lead to the next attempt.
@@ -298,7 +298,7 @@ namespace MiniDtu_Pro.Service
                             for (int j = 0; j < revCount; j++)
                             {
                                 Byte byte1 = UtilParam.ringBufferRev.Dequeue();
-                                list_rev2.Add(byte1);
+                                list_rev_all.Add(byte1);
                                 list_rev.Add(byte1);
                             }
                             string str = System.Text.Encoding.UTF8.GetString(list_rev.ToArray());
@@ -329,7 +329,7 @@ namespace MiniDtu_Pro.Service
                         }
                         // Caps the size of one reply at MAX_REV_LEG bytes, so a device that keeps
                         // streaming cannot hold the loop until max_timeout.
-                        if (list_rev2.Count > UtilParam.MAX_REV_LEG)
+                        if (list_rev_all.Count > UtilParam.MAX_REV_LEG)
                         {
                             isReplyOk = false;
                             break;
@@ -353,19 +353,19 @@ namespace MiniDtu_Pro.Service
                     // is logged here once rather than also by the general receive display.
                     if (!UtilParam.is_uart_rev_show)
                     {
-                        if (list_rev2.Count > 0)
+                        if (list_rev_all.Count > 0)
                         {
                             if (mainWindow_.viewModel.SendCustViewE.ShowRevHex)
                             {
 
-                                string hex_string = FormatConvert.ByteToHexStrTrim(list_rev2.ToArray(), list_rev2.Count);
+                                string hex_string = FormatConvert.ByteToHexStrTrim(list_rev_all.ToArray(), list_rev_all.Count);
                                 if (mainWindow_.viewModel.SendCustViewE.ShowRevTimestamp)
                                     UIUtil.AddDebugText(">[Rx<-][" + Util.getCurTimeNoDate() + "][hex]", System.Windows.Media.Brushes.Green);
                                 UIUtil.AddDebugText(hex_string, System.Windows.Media.Brushes.Green);
                             }
                             else
                             {
-                                string str = System.Text.Encoding.UTF8.GetString(list_rev2.ToArray());
+                                string str = System.Text.Encoding.UTF8.GetString(list_rev_all.ToArray());
                                 if (mainWindow_.viewModel.SendCustViewE.ShowRevTimestamp)
                                     UIUtil.AddDebugText(">[Rx<-][" + Util.getCurTimeNoDate() + "][asc]", System.Windows.Media.Brushes.Green);
                                 UIUtil.AddDebugText(str, System.Windows.Media.Brushes.Green);
@@ -374,7 +374,7 @@ namespace MiniDtu_Pro.Service
                     }
                     // The per-attempt buffer is cleared so a retry matches and logs only its own
                     // reply. revStr is not cleared and carries over between attempts.
-                    list_rev2 = new List<byte>();
+                    list_rev_all = new List<byte>();
                     if (isReplyOk)
                     {
                         break;
@@ -443,7 +443,7 @@ namespace MiniDtu_Pro.Service
                 UtilParam.is_uart_rev_show = false;
                 int revCount = 0;
                 bool isReplyOk = false;
-                List<byte> list_rev2 = new List<byte>();
+                List<byte> list_rev_all = new List<byte>();
                 for (int i = 0; i < UtilParam.send_resend; i++)
                 {
                     if (i > 0)
@@ -493,7 +493,7 @@ namespace MiniDtu_Pro.Service
                             for (int j = 0; j < revCount; j++)
                             {
                                 Byte byte1 = UtilParam.ringBufferRev.Dequeue();
-                                list_rev2.Add(byte1);
+                                list_rev_all.Add(byte1);
                                 list_rev.Add(byte1);
                             }
                             string str = System.Text.Encoding.UTF8.GetString(list_rev.ToArray());
@@ -527,7 +527,7 @@ namespace MiniDtu_Pro.Service
                         }
                         if (isSelectATOrder)
                         {
-                            if (list_rev2.Count > 6)
+                            if (list_rev_all.Count > 6)
                             {
                                 isReplyOk = false;
                                 break;
@@ -535,7 +535,7 @@ namespace MiniDtu_Pro.Service
                         }
                         if (isSelectInputOrder)
                         {
-                            if (list_rev2.Count > 6)
+                            if (list_rev_all.Count > 6)
                             {
                                 isReplyOk = false;
                                 break;
@@ -543,16 +543,16 @@ namespace MiniDtu_Pro.Service
                         }
                         if (is_revOrder3)
                         {
-                            if (list_rev2.Count > 1)
+                            if (list_rev_all.Count > 1)
                             {
                                 // For "+++", the reply is judged once more than one byte has
                                 // arrived: success only if the first byte is 0x4F, the ASCII
                                 // letter 'O'. The exchange ends there whatever the byte is.
-                                isReplyOk = (list_rev2[0] == 0x4f);
+                                isReplyOk = (list_rev_all[0] == 0x4f);
                                 break;
                             }
                         }
-                        if (list_rev2.Count > UtilParam.MAX_REV_LEG)
+                        if (list_rev_all.Count > UtilParam.MAX_REV_LEG)
                         {
                             isReplyOk = false;
                             break;
@@ -570,25 +570,25 @@ namespace MiniDtu_Pro.Service
                     }
                     if (!UtilParam.is_uart_rev_show)
                     {
-                        if (list_rev2.Count > 0)
+                        if (list_rev_all.Count > 0)
                         {
                             if (mainWindow_.viewModel.SendCustViewE.ShowRevHex)
                             {
-                                string hex_string = FormatConvert.ByteToHexStrTrim(list_rev2.ToArray(), list_rev2.Count);
+                                string hex_string = FormatConvert.ByteToHexStrTrim(list_rev_all.ToArray(), list_rev_all.Count);
                                 if (mainWindow_.viewModel.SendCustViewE.ShowRevTimestamp)
                                     UIUtil.AddDebugText(">[Rx<-][" + Util.getCurTimeNoDate() + "][hex]", System.Windows.Media.Brushes.Green);
                                 UIUtil.AddDebugText(hex_string, System.Windows.Media.Brushes.Green);
                             }
                             else
                             {
-                                string str = System.Text.Encoding.UTF8.GetString(list_rev2.ToArray());
+                                string str = System.Text.Encoding.UTF8.GetString(list_rev_all.ToArray());
                                 if (mainWindow_.viewModel.SendCustViewE.ShowRevTimestamp)
                                     UIUtil.AddDebugText(">[Rx<-][" + Util.getCurTimeNoDate() + "][asc]", System.Windows.Media.Brushes.Green);
                                 UIUtil.AddDebugText(str, System.Windows.Media.Brushes.Green);
                             }
                         }
                     }
-                    list_rev2 = new List<byte>();
+                    list_rev_all = new List<byte>();
                     if (isReplyOk)
                     {
                         break;

@@ -268,7 +268,7 @@ namespace MiniDtu_Pro.Service
                         revCount = UtilParam.ringBufferRev.Count;
                         if (revCount > 0)
                         {
-                            int _revTimeout2 = UtilParam.revTimeOut;
+                            int _settleTimeout = UtilParam.revTimeOut;
                             // Settle loop: keep polling in 1-unit delays while the ring buffer
                             // keeps growing, so a reply split across several serial chunks is read
                             // as one block. It stops when the count holds still for one poll, or
@@ -283,12 +283,12 @@ namespace MiniDtu_Pro.Service
                                 Util.delayMs(1);
                                 if (revCount == UtilParam.ringBufferRev.Count)
                                 {
-                                    _revTimeout2 = UtilParam.revTimeOut;
+                                    _settleTimeout = UtilParam.revTimeOut;
                                     break;
                                 }
                                 revCount = UtilParam.ringBufferRev.Count;
-                                _revTimeout2--;
-                                if (_revTimeout2 < 0) break;
+                                _settleTimeout--;
+                                if (_settleTimeout < 0) break;
                             }
                             // Any received data resets the idle countdown. revTimeOut therefore
                             // limits silence between chunks, not the whole reply; max_timeout is
@@ -433,10 +433,10 @@ namespace MiniDtu_Pro.Service
                         isSelectInputOrder = true;
                     }
                 }
-                bool is_revOrder3 = false;
+                bool is_escapeOrder = false;
                 if (send_str.Equals("+++"))
                 {
-                    is_revOrder3 = true;
+                    is_escapeOrder = true;
                 }
 
 
@@ -470,7 +470,7 @@ namespace MiniDtu_Pro.Service
                         revCount = UtilParam.ringBufferRev.Count;
                         if (revCount > 0)
                         {
-                            int _revTimeout2 = UtilParam.revTimeOut;
+                            int _settleTimeout = UtilParam.revTimeOut;
                             while (true)
                             {
                                 if (Util.GetCurrentTimestamp() - _timestampStart > UtilParam.max_timeout)
@@ -481,12 +481,12 @@ namespace MiniDtu_Pro.Service
                                 Util.delayMs(1);
                                 if (revCount == UtilParam.ringBufferRev.Count)
                                 {
-                                    _revTimeout2 = UtilParam.revTimeOut;
+                                    _settleTimeout = UtilParam.revTimeOut;
                                     break;
                                 }
                                 revCount = UtilParam.ringBufferRev.Count;
-                                _revTimeout2--;
-                                if (_revTimeout2 < 0) break;
+                                _settleTimeout--;
+                                if (_settleTimeout < 0) break;
                             }
                             timeout = UtilParam.revTimeOut;
                             List<byte> list_rev = new List<byte>();
@@ -541,7 +541,7 @@ namespace MiniDtu_Pro.Service
                                 break;
                             }
                         }
-                        if (is_revOrder3)
+                        if (is_escapeOrder)
                         {
                             if (list_rev_all.Count > 1)
                             {

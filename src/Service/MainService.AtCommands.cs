@@ -145,15 +145,15 @@ namespace MiniDtu_Pro.Service
                             // piece (index 2), after the echoed command and the blank piece the
                             // line break leaves. If the reply has fewer lines, the exception is
                             // caught below and only resets the buttons.
-                            string[] irew = rev_s.Replace("\r\n", "∷").Split('∷');
-                            mainWindow_.viewModel.IMEI = irew[2].Replace("+IMEI:", "");
+                            string[] imeiLines = rev_s.Replace("\r\n", "∷").Split('∷');
+                            mainWindow_.viewModel.IMEI = imeiLines[2].Replace("+IMEI:", "");
                             break;
                         case 4:
                             mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index].info_str + "完成.", System.Windows.Media.Colors.Blue);
-                            string[] csqrew = rev_s.Replace("\r\n", "∷").Split('∷');
+                            string[] csqLines = rev_s.Replace("\r\n", "∷").Split('∷');
                             // The CSQ reply is "rssi,ber", and only the part before the first
                             // comma is kept.
-                            mainWindow_.viewModel.CSQ = csqrew[2].Replace("+CSQ:", "").Split(',')[0];
+                            mainWindow_.viewModel.CSQ = csqLines[2].Replace("+CSQ:", "").Split(',')[0];
                             break;
                     }
 

@@ -5,6 +5,7 @@ using System.Windows.Media;
 using MiniDtu_Pro;
 using MiniDtu_Pro.Common;
 using MiniDtu_Pro.Tool;
+using MiniDtu_Pro.Models;
 
 namespace MiniDtu_Pro.Service
 {
@@ -139,7 +140,7 @@ namespace MiniDtu_Pro.Service
                 {
                     switch (index)
                     {
-                        case 3:
+                        case (int)ATSelectCmdIndex.GetIMEI:
                             mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index].info_str + "完成.", System.Windows.Media.Colors.Blue);
                             // The reply is split on CRLF, and the value is taken from the third
                             // piece (index 2), after the echoed command and the blank piece the
@@ -148,7 +149,7 @@ namespace MiniDtu_Pro.Service
                             string[] imeiLines = rev_s.Replace("\r\n", "∷").Split('∷');
                             mainWindow_.viewModel.IMEI = imeiLines[2].Replace("+IMEI:", "");
                             break;
-                        case 4:
+                        case (int)ATSelectCmdIndex.GetCSQ:
                             mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index].info_str + "完成.", System.Windows.Media.Colors.Blue);
                             string[] csqLines = rev_s.Replace("\r\n", "∷").Split('∷');
                             // The CSQ reply is "rssi,ber", and only the part before the first

@@ -4,6 +4,7 @@ using MiniDtu_Pro.Common;
 using MiniDtu_Pro.Entity;
 using MiniDtu_Pro.Entity.ConEntity;
 using MiniDtu_Pro.Enum;
+using MiniDtu_Pro.Models;
 
 namespace MiniDtu_Pro.Service
 {
@@ -683,7 +684,7 @@ namespace MiniDtu_Pro.Service
         /// </summary>
         public static void pack_WriteAT()
         {
-            // Write entries get fixed literal indices 0 to 5 in the order they are added. Their
+            // Write entries get fixed ATSetCmdIndex indices 0 to 5 in the order they are added. Their
             // indices equal their list positions only when WriteATOrderList starts empty. Calling
             // this again appends duplicates with the same indices.
             ATOrder atOrder;
@@ -691,7 +692,7 @@ namespace MiniDtu_Pro.Service
             atOrder = new ATOrder();
             // AT+ENTM leaves configuration mode. It sits at index 0, apart from the restart,
             // factory reset and save commands.
-            atOrder.index = 0;
+            atOrder.index = (int)ATSetCmdIndex.OverSet;
             atOrder.order_str = "AT+ENTM\r\n";
             atOrder.info_str = "退出配置";
             atOrder.back_len = 0;
@@ -700,7 +701,7 @@ namespace MiniDtu_Pro.Service
             UtilParam.WriteATOrderList.Add(atOrder);
 
             atOrder = new ATOrder();
-            atOrder.index = 1;
+            atOrder.index = (int)ATSetCmdIndex.Reset;
             atOrder.order_str = "AT+Z\r\n";
             atOrder.info_str = "重启";
             atOrder.back_len = 0;
@@ -708,7 +709,7 @@ namespace MiniDtu_Pro.Service
 
             atOrder = new ATOrder();
             // AT+CLEAR restores factory settings.
-            atOrder.index = 2;
+            atOrder.index = (int)ATSetCmdIndex.Default;
             atOrder.order_str = "AT+CLEAR\r\n";
             atOrder.info_str = "恢复出厂";
             atOrder.back_len = 0;
@@ -716,21 +717,21 @@ namespace MiniDtu_Pro.Service
 
             atOrder = new ATOrder();
             // AT+S saves the configuration.
-            atOrder.index = 3;
+            atOrder.index = (int)ATSetCmdIndex.Save;
             atOrder.order_str = "AT+S\r\n";
             atOrder.info_str = "保存配置";
             atOrder.back_len = 0;
             UtilParam.WriteATOrderList.Add(atOrder);
 
             atOrder = new ATOrder();
-            atOrder.index = 4;
+            atOrder.index = (int)ATSetCmdIndex.QueryPar;
             atOrder.order_str = "AT+LBS\r\n";
             atOrder.info_str = "查询基站配置";
             atOrder.back_len = 0;
             UtilParam.WriteATOrderList.Add(atOrder);
 
             atOrder = new ATOrder();
-            atOrder.index = 5;
+            atOrder.index = (int)ATSetCmdIndex.QueryLink;
             // This is the same command text as the read list's CHANNEL entry, but without "?".
             atOrder.order_str = "AT+CHANNEL\r\n";
             atOrder.info_str = "查询连接状态";

@@ -684,7 +684,7 @@ namespace MiniDtu_Pro.Service
                 };
                 // Starts empty. If the lookup below fails, reading field 2 throws, the outer catch
                 // ends the method, and all labels stay gray.
-                string[] channelAStatusArr = new string[] { };
+                string[] selectedStatusArr = new string[] { };
                 mainWindow_.Dispatcher.Invoke(new Action(() =>
                 {
                     try
@@ -692,7 +692,7 @@ namespace MiniDtu_Pro.Service
                         // SelectedIndex is a UI property, so it is read on the dispatcher. Because
                         // Invoke is synchronous, the array is assigned before the checks below use
                         // it.
-                        channelAStatusArr = channelCtrStatus[mainWindow_.ChannelSelection.SelectedIndex].Split(',');
+                        selectedStatusArr = channelCtrStatus[mainWindow_.ChannelSelection.SelectedIndex].Split(',');
                     }
                         catch (Exception ex)
                     {
@@ -700,9 +700,9 @@ namespace MiniDtu_Pro.Service
                 }));
 
                 // TCP and TCP_UDP both report through the HttpStatus label.
-                if (channelAStatusArr[2].Equals("TCP")  || channelAStatusArr[2].Equals("TCP_UDP"))
+                if (selectedStatusArr[2].Equals("TCP")  || selectedStatusArr[2].Equals("TCP_UDP"))
                 {
-                    if (channelAStatusArr[1].Equals("Connected"))
+                    if (selectedStatusArr[1].Equals("Connected"))
                     {
                         mainWindow_.Dispatcher.Invoke(new Action(() =>
                         {
@@ -722,9 +722,9 @@ namespace MiniDtu_Pro.Service
                     }
 
                 }
-                else if (channelAStatusArr[2].Equals("MQTT"))
+                else if (selectedStatusArr[2].Equals("MQTT"))
                 {
-                    if (channelAStatusArr[1].Equals("Connected"))
+                    if (selectedStatusArr[1].Equals("Connected"))
                     {
                         mainWindow_.Dispatcher.Invoke(new Action(() =>
                         {
@@ -744,13 +744,13 @@ namespace MiniDtu_Pro.Service
                     // more than 7 fields can therefore still turn it green, while all four
                     // subscription labels stay gray. Example of a 7-field string:
                     // "x,Connected,MQTT,OK,OK,FAIL,OK".
-                    if (channelAStatusArr.Length != 7)
+                    if (selectedStatusArr.Length != 7)
                     {
                         return;
                     }
                     // Each subscription field is checked on its own. Only the exact text "OK"
                     // turns the matching label green.
-                    if (channelAStatusArr[3].Equals("OK"))
+                    if (selectedStatusArr[3].Equals("OK"))
                     {   
                         mainWindow_.Dispatcher.Invoke(new Action(() =>
                         {
@@ -764,7 +764,7 @@ namespace MiniDtu_Pro.Service
                             }
                         }));
                     }
-                    if (channelAStatusArr[4].Equals("OK"))
+                    if (selectedStatusArr[4].Equals("OK"))
                     {
                         mainWindow_.Dispatcher.Invoke(new Action(() =>
                         {
@@ -778,7 +778,7 @@ namespace MiniDtu_Pro.Service
                             }
                         }));
                     }
-                    if (channelAStatusArr[5].Equals("OK"))
+                    if (selectedStatusArr[5].Equals("OK"))
                     {
                         mainWindow_.Dispatcher.Invoke(new Action(() =>
                         {
@@ -792,7 +792,7 @@ namespace MiniDtu_Pro.Service
                             }
                         }));
                     }
-                    if (channelAStatusArr[6].Equals("OK"))
+                    if (selectedStatusArr[6].Equals("OK"))
                     {
                         mainWindow_.Dispatcher.Invoke(new Action(() =>
                         {
@@ -814,9 +814,9 @@ namespace MiniDtu_Pro.Service
                     }
                     
                 }
-                else  if (channelAStatusArr[2].Equals("WEBSOCKET"))
+                else  if (selectedStatusArr[2].Equals("WEBSOCKET"))
                 {
-                    if (channelAStatusArr[1].Equals("Connected"))
+                    if (selectedStatusArr[1].Equals("Connected"))
                     {
                         mainWindow_.Dispatcher.Invoke(new Action(() =>
                         {
@@ -836,11 +836,11 @@ namespace MiniDtu_Pro.Service
                     }
 
                 }
-                else if (channelAStatusArr[2].Equals("HTTP"))
+                else if (selectedStatusArr[2].Equals("HTTP"))
                 {
                     // This block has no inner try. An exception thrown inside it is rethrown by
                     // Invoke and caught by the outer catch.
-                    if (channelAStatusArr[1].Equals("Connected"))
+                    if (selectedStatusArr[1].Equals("Connected"))
                     {
                         mainWindow_.Dispatcher.Invoke(new Action(() =>
                         {

@@ -229,7 +229,6 @@ namespace MiniDtu_Pro.Service
                         }
                         else
                         {
-                            StringBuilder sb = new StringBuilder();
                             string str = Encoding.UTF8.GetString(rev_data_all.ToArray());
 
                             if (mainWindow_.viewModel.SendCustViewE.ShowRevTimestamp)

@@ -119,7 +119,6 @@ namespace MiniDtu_Pro.Service
                     }
                     else
                     {
-                        StringBuilder sb = new StringBuilder();
                         // Each chunk is decoded on its own; a multi-byte character split between
                         // two reads comes out as replacement characters.
                         string str = System.Text.Encoding.UTF8.GetString(buf.ToArray());

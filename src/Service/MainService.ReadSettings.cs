@@ -144,7 +144,7 @@ namespace MiniDtu_Pro.Service
                                 // 49 and readATQty 200 give 100 × 50 / 200 = 25. Channel switches
                                 // and order writes both add to readCount, so the bar reaches 100
                                 // only if readATQty counts both.
-                                mainWindow_.progressBarSetShow.Value = (double)(100.0 * (double)((DebugParam.readCount + 1)) / (double)UtilParam.readATQty);
+                                mainWindow_.progressBarSetShow.Value = 100.0 * (DebugParam.readCount + 1) / UtilParam.readATQty;
                             }
                             catch (Exception) { }
                         }));
@@ -213,7 +213,7 @@ namespace MiniDtu_Pro.Service
                             // Same formula as for the channel switch. Each order write counts as
                             // one step whether it succeeds or not, because the increment below
                             // runs before the success check.
-                            mainWindow_.progressBarSetShow.Value = (double)(100.0 * (double)((DebugParam.readCount + 1)) / (double)UtilParam.readATQty);
+                            mainWindow_.progressBarSetShow.Value = 100.0 * (DebugParam.readCount + 1) / UtilParam.readATQty;
                         }
                         catch (Exception) { }
                     }));
@@ -1762,7 +1762,7 @@ namespace MiniDtu_Pro.Service
                                             // become enable, theme and qos. A shorter line throws
                                             // and ends the read in the outer catch. MQTTSUBTP_arr
                                             // must hold at least four entries.
-                                            var dataArrSub1 = channelInfoArr[(int)i_channelInfo].Split(',');
+                                            var dataArrSub1 = channelInfoArr[i_channelInfo].Split(',');
                                             UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTSUBTP_arr[i_channelInfo].enable = dataArrSub1[1];
                                             UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTSUBTP_arr[i_channelInfo].theme = dataArrSub1[2];
                                             UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTSUBTP_arr[i_channelInfo].qos = dataArrSub1[3];
@@ -1809,7 +1809,7 @@ namespace MiniDtu_Pro.Service
                                             // theme, qos and resv. A shorter line throws into the
                                             // outer catch. MQTTPUBTP_arr must hold at least four
                                             // entries.
-                                            var dataArrSub1 = channelInfoArr[(int)i_channelInfo].Split(',');
+                                            var dataArrSub1 = channelInfoArr[i_channelInfo].Split(',');
                                             UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTPUBTP_arr[i_channelInfo].enable = dataArrSub1[1];
                                             UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTPUBTP_arr[i_channelInfo].theme = dataArrSub1[2];
                                             UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTPUBTP_arr[i_channelInfo].qos = dataArrSub1[3];

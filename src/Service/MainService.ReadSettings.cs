@@ -114,8 +114,7 @@ namespace MiniDtu_Pro.Service
                 // block. Because of that rewind, the list is walked more times than its Count.
                 for (int i = 0; i < UtilParam.ReadATOrderList.Count; i++)
                 {
-                    string dataStr = "";
-                    dataStr = UtilParam.ReadATOrderList[i].order_str;
+                    string dataStr = UtilParam.ReadATOrderList[i].order_str;
                     // Per-order status text only appears when is_show_progressBar_text is set.
                     if(UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[i].info_str + "中...", System.Windows.Media.Colors.Gray);
                     // Inside the channel block, this message replaces the one above and adds the

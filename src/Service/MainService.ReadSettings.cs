@@ -294,14 +294,14 @@ namespace MiniDtu_Pro.Service
                                 {
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     string dataArrStr1 = "";
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
                                         if (dataArr1[i_data].IndexOf("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":") != -1)
                                         {
                                             dataArrStr1 = dataArr1[i_data];
-                                            i1 = i_data;
+                                            lineIndex = i_data;
                                             break;
                                         }
                                     }
@@ -309,7 +309,7 @@ namespace MiniDtu_Pro.Service
                                     {
                                         UIUtil.AddDebugText("获取" + UtilParam.ReadATOrderList[i].info_str + "失败.", System.Windows.Media.Brushes.Red);
                                     }
-                                    else if (dataArr1.Length < i1 + 5 + 1)
+                                    else if (dataArr1.Length < lineIndex + 5 + 1)
                                     {
                                         UIUtil.AddDebugText("获取" + UtilParam.ReadATOrderList[i].info_str + "失败.", System.Windows.Media.Brushes.Red);
                                     }
@@ -320,12 +320,12 @@ namespace MiniDtu_Pro.Service
                                         // whole, in order, as the status of channels A to E. They
                                         // are not split on commas, and they go into
                                         // UtilParam.channelStatus, not into devEntity.
-                                        i1++;
-                                        UtilParam.channelStatus.channelAStatus = dataArr1[i1++];
-                                        UtilParam.channelStatus.channelBStatus = dataArr1[i1++];
-                                        UtilParam.channelStatus.channelCStatus = dataArr1[i1++];
-                                        UtilParam.channelStatus.channelDStatus = dataArr1[i1++];
-                                        UtilParam.channelStatus.channelEStatus = dataArr1[i1++];
+                                        lineIndex++;
+                                        UtilParam.channelStatus.channelAStatus = dataArr1[lineIndex++];
+                                        UtilParam.channelStatus.channelBStatus = dataArr1[lineIndex++];
+                                        UtilParam.channelStatus.channelCStatus = dataArr1[lineIndex++];
+                                        UtilParam.channelStatus.channelDStatus = dataArr1[lineIndex++];
+                                        UtilParam.channelStatus.channelEStatus = dataArr1[lineIndex++];
                                     }
                                     break;
                                 }
@@ -333,14 +333,14 @@ namespace MiniDtu_Pro.Service
                                 {
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     string dataArrStr1 = "";
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
                                         if (dataArr1[i_data].IndexOf("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":") != -1)
                                         {
                                             dataArrStr1 = dataArr1[i_data];
-                                            i1 = i_data;
+                                            lineIndex = i_data;
                                             break;
                                         }
                                     }
@@ -350,7 +350,7 @@ namespace MiniDtu_Pro.Service
                                     }
                                     else
                                     {
-                                        i1++;
+                                        lineIndex++;
                                         // The whole text after the prefix is stored, including any
                                         // commas, because no field split or count check is made.
                                         UtilParam.devEntity.rstim = dataArrStr1.Replace("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":", "");
@@ -361,14 +361,14 @@ namespace MiniDtu_Pro.Service
                                 {
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     string dataArrStr1 = "";
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
                                         if (dataArr1[i_data].IndexOf("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":") != -1)
                                         {
                                             dataArrStr1 = dataArr1[i_data];
-                                            i1 = i_data;
+                                            lineIndex = i_data;
                                             break;
                                         }
                                     }
@@ -378,7 +378,7 @@ namespace MiniDtu_Pro.Service
                                     }
                                     else
                                     {
-                                        i1++;
+                                        lineIndex++;
                                         // Stored whole after the prefix. Commas stay in the value.
                                         UtilParam.devEntity.poll.PRECISE_NUM = dataArrStr1.Replace("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":", "");
                                     }
@@ -388,7 +388,7 @@ namespace MiniDtu_Pro.Service
                                 {
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     string dataArrStr1 = "";
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
@@ -1725,13 +1725,13 @@ namespace MiniDtu_Pro.Service
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
                                     string dataArrStr1 = "";
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
                                         if (dataArr1[i_data].IndexOf("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":") != -1)
                                         {
                                             dataArrStr1 = dataArr1[i_data];
-                                            i1 = i_data;
+                                            lineIndex = i_data;
                                             break;
                                         }
                                     }
@@ -1739,20 +1739,20 @@ namespace MiniDtu_Pro.Service
                                     {
                                         UIUtil.AddDebugText("获取" + UtilParam.ReadATOrderList[i].info_str + "失败.", System.Windows.Media.Brushes.Red);
                                     }
-                                    else if (dataArr1.Length < i1 + 4 + 1)
+                                    else if (dataArr1.Length < lineIndex + 4 + 1)
                                     {
                                         UIUtil.AddDebugText("获取" + UtilParam.ReadATOrderList[i].info_str + "失败(参数长度不一致).", System.Windows.Media.Brushes.Red);
                                     }
                                     else
                                     {
                                         // The four topic lines follow the key line, so the array
-                                        // needs at least i1 + 5 pieces. For example, a key line at
+                                        // needs at least lineIndex + 5 pieces. For example, a key line at
                                         // index 1 uses indexes 2 to 5 and needs 6 pieces. Each
                                         // line fills the topic slot with the same position.
-                                        string channelInfo1 = dataArr1[i1 + 1];
-                                        string channelInfo2 = dataArr1[i1 + 2];
-                                        string channelInfo3 = dataArr1[i1 + 3];
-                                        string channelInfo4 = dataArr1[i1 + 4];
+                                        string channelInfo1 = dataArr1[lineIndex + 1];
+                                        string channelInfo2 = dataArr1[lineIndex + 2];
+                                        string channelInfo3 = dataArr1[lineIndex + 3];
+                                        string channelInfo4 = dataArr1[lineIndex + 4];
                                         string[] channelInfoArr = new string[] { channelInfo1, channelInfo2, channelInfo3,  channelInfo4 };
                                         for (int i_channelInfo = 0; i_channelInfo < channelInfoArr.Length; i_channelInfo++)
                                         {
@@ -1774,13 +1774,13 @@ namespace MiniDtu_Pro.Service
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
                                     string dataArrStr1 = "";
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
                                         if (dataArr1[i_data].IndexOf("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":") != -1)
                                         {
                                             dataArrStr1 = dataArr1[i_data];
-                                            i1 = i_data;
+                                            lineIndex = i_data;
                                             break;
                                         }
                                     }
@@ -1788,18 +1788,18 @@ namespace MiniDtu_Pro.Service
                                     {
                                         UIUtil.AddDebugText("获取" + UtilParam.ReadATOrderList[i].info_str + "失败.", System.Windows.Media.Brushes.Red);
                                     }
-                                    else if (dataArr1.Length < i1 + 4 + 1)
+                                    else if (dataArr1.Length < lineIndex + 4 + 1)
                                     {
                                         UIUtil.AddDebugText("获取" + UtilParam.ReadATOrderList[i].info_str + "失败(参数长度不一致).", System.Windows.Media.Brushes.Red);
                                     }
                                     else
                                     {
                                         // Same layout as the subscribe case: four lines after the
-                                        // key line, needing at least i1 + 5 pieces.
-                                        string channelInfo1 = dataArr1[i1 + 1];
-                                        string channelInfo2 = dataArr1[i1 + 2];
-                                        string channelInfo3 = dataArr1[i1 + 3];
-                                        string channelInfo4 = dataArr1[i1 + 4];
+                                        // key line, needing at least lineIndex + 5 pieces.
+                                        string channelInfo1 = dataArr1[lineIndex + 1];
+                                        string channelInfo2 = dataArr1[lineIndex + 2];
+                                        string channelInfo3 = dataArr1[lineIndex + 3];
+                                        string channelInfo4 = dataArr1[lineIndex + 4];
                                         string[] channelInfoArr = new string[] { channelInfo1, channelInfo2, channelInfo3, channelInfo4 };
                                         for (int i_channelInfo = 0; i_channelInfo < channelInfoArr.Length; i_channelInfo++)
                                         {
@@ -2108,14 +2108,14 @@ namespace MiniDtu_Pro.Service
                                 {
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     string dataArrStr1 = "";
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
                                         if (dataArr1[i_data].IndexOf("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":") != -1)
                                         {
                                             dataArrStr1 = dataArr1[i_data];
-                                            i1 = i_data;
+                                            lineIndex = i_data;
                                             break;
                                         }
                                     }
@@ -2140,11 +2140,11 @@ namespace MiniDtu_Pro.Service
                                     for (int i_pollChildRsponse = 0; i_pollChildRsponse < pollChildRsponse.Length; i_pollChildRsponse++)
                                     {
                                         // Takes the pieces that follow the key line in order. If
-                                        // the key line was not found, i1 stays 0 and the pieces
+                                        // the key line was not found, lineIndex stays 0 and the pieces
                                         // are taken from index 1 on. If the reply has fewer pieces
-                                        // than i1 + 1 + pollChildsQty, the index runs past the
+                                        // than lineIndex + 1 + pollChildsQty, the index runs past the
                                         // end, which throws and ends the read in the outer catch.
-                                        pollChildRsponse[i_pollChildRsponse] = dataArr1[i1 + 1 + i_pollChildRsponse];
+                                        pollChildRsponse[i_pollChildRsponse] = dataArr1[lineIndex + 1 + i_pollChildRsponse];
                                     }
                                     for (int i_pollChild = 0; i_pollChild < pollChildRsponse.Length; i_pollChild++)
                                     {
@@ -2184,25 +2184,25 @@ namespace MiniDtu_Pro.Service
                                 {
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     string dataArrStr1 = "";
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
                                         if (dataArr1[i_data].IndexOf("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":") != -1)
                                         {
                                             dataArrStr1 = dataArr1[i_data];
-                                            i1 = i_data;
+                                            lineIndex = i_data;
                                             break;
                                         }
                                     }
                                     // The array length comes from pollChildsQty set by
                                     // AT_POLLITEM. Each piece after the key line is taken by
-                                    // position, and a reply shorter than i1 + 1 + pollChildsQty
+                                    // position, and a reply shorter than lineIndex + 1 + pollChildsQty
                                     // pieces throws and ends the read in the outer catch.
                                     string[] devPollActiveArr = new string[UtilParam.pollChildsQty];
                                     for (int i_pollActive = 0; i_pollActive < devPollActiveArr.Length; i_pollActive++)
                                     {
-                                        devPollActiveArr[i_pollActive] = dataArr1[i1 + 1 + i_pollActive];
+                                        devPollActiveArr[i_pollActive] = dataArr1[lineIndex + 1 + i_pollActive];
                                     }
 
                                     for (int i_pollActive = 0; i_pollActive < devPollActiveArr.Length; i_pollActive++)
@@ -2229,14 +2229,14 @@ namespace MiniDtu_Pro.Service
                                 {
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     string dataArrStr1 = "";
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
                                         if (dataArr1[i_data].IndexOf("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":") != -1)
                                         {
                                             dataArrStr1 = dataArr1[i_data];
-                                            i1 = i_data;
+                                            lineIndex = i_data;
                                             break;
                                         }
                                     }
@@ -2249,7 +2249,7 @@ namespace MiniDtu_Pro.Service
                                     string[] devPollFormulaArr = new string[UtilParam.pollChildsQty];
                                     for (int i_pollFormula = 0; i_pollFormula < devPollFormulaArr.Length; i_pollFormula++)
                                     {
-                                        devPollFormulaArr[i_pollFormula] = dataArr1[i1 + 1 + i_pollFormula];
+                                        devPollFormulaArr[i_pollFormula] = dataArr1[lineIndex + 1 + i_pollFormula];
                                     }
 
                                     for (int i_pollFormula = 0; i_pollFormula < devPollFormulaArr.Length; i_pollFormula++)
@@ -2280,14 +2280,14 @@ namespace MiniDtu_Pro.Service
                                 {
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     string dataArrStr1 = "";
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
                                         if (dataArr1[i_data].IndexOf("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":") != -1)
                                         {
                                             dataArrStr1 = dataArr1[i_data];
-                                            i1 = i_data;
+                                            lineIndex = i_data;
                                             break;
                                         }
                                     }
@@ -2297,7 +2297,7 @@ namespace MiniDtu_Pro.Service
                                     string[] devPollItemArr = new string[UtilParam.pollChildsQty];
                                     for (int i_pollItem = 0; i_pollItem < devPollItemArr.Length; i_pollItem++)
                                     {
-                                        devPollItemArr[i_pollItem] = dataArr1[i1 + 1 + i_pollItem];
+                                        devPollItemArr[i_pollItem] = dataArr1[lineIndex + 1 + i_pollItem];
                                     }
 
                                     for (int i_pollItem = 0; i_pollItem < devPollItemArr.Length; i_pollItem++)
@@ -2326,14 +2326,14 @@ namespace MiniDtu_Pro.Service
                                 {
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     string dataArrStr1 = "";
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
                                         if (dataArr1[i_data].IndexOf("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":") != -1)
                                         {
                                             dataArrStr1 = dataArr1[i_data];
-                                            i1 = i_data;
+                                            lineIndex = i_data;
                                             break;
                                         }
                                     }
@@ -2343,7 +2343,7 @@ namespace MiniDtu_Pro.Service
                                     string[] devPollReplayArr = new string[UtilParam.pollChildsQty];
                                     for (int i_pollReplay = 0; i_pollReplay < devPollReplayArr.Length; i_pollReplay++)
                                     {
-                                        devPollReplayArr[i_pollReplay] = dataArr1[i1 + 1 + i_pollReplay];
+                                        devPollReplayArr[i_pollReplay] = dataArr1[lineIndex + 1 + i_pollReplay];
                                     }
 
                                     for (int i_pollReplay = 0; i_pollReplay < devPollReplayArr.Length; i_pollReplay++)
@@ -2372,14 +2372,14 @@ namespace MiniDtu_Pro.Service
                                 {
                                     if (UtilParam.is_show_progressBar_text) mainWindow_.write_lb_status("获取" + UtilParam.ReadATOrderList[index_i].info_str + "完成.", Colors.Blue);
                                     string[] dataArr1 = readData.Replace("\r\n", "∷").Split('∷');
-                                    var i1 = 0;
+                                    var lineIndex = 0;
                                     string dataArrStr1 = "";
                                     for (int i_data = 0; i_data < dataArr1.Length; i_data++)
                                     {
                                         if (dataArr1[i_data].IndexOf("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":") != -1)
                                         {
                                             dataArrStr1 = dataArr1[i_data];
-                                            i1 = i_data;
+                                            lineIndex = i_data;
                                             break;
                                         }
                                     }
@@ -2389,7 +2389,7 @@ namespace MiniDtu_Pro.Service
                                     string[] devPollItemArr = new string[UtilParam.pollChildsQty];
                                     for (int i_pollItem = 0; i_pollItem < devPollItemArr.Length; i_pollItem++)
                                     {
-                                        devPollItemArr[i_pollItem] = dataArr1[i1 + 1 + i_pollItem];
+                                        devPollItemArr[i_pollItem] = dataArr1[lineIndex + 1 + i_pollItem];
                                     }
 
                                     for (int i_pollItem = 0; i_pollItem < devPollItemArr.Length; i_pollItem++)

@@ -1627,8 +1627,7 @@ namespace MiniDtu_Pro.Service
                                     {
                                         // The user name is stored whole after the prefix. Commas
                                         // are kept and no field count is checked.
-                                        string dataArrSub1 = dataArrStr1.Replace("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":", "");
-                                        UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTUSER = dataArrSub1;
+                                        UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTUSER = dataArrStr1.Replace("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":", "");
                                         Console.Write("MQTTUSER");
                                     }
                                     break;
@@ -1654,8 +1653,7 @@ namespace MiniDtu_Pro.Service
                                     {
                                         // The password is stored whole after the prefix, commas
                                         // included.
-                                        string dataArrSub1 = dataArrStr1.Replace("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":", "");
-                                        UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTPSW = dataArrSub1;
+                                        UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTPSW = dataArrStr1.Replace("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":", "");
                                         Console.Write("MQTTPSW");
                                     }
                                     break;
@@ -1681,8 +1679,7 @@ namespace MiniDtu_Pro.Service
                                     {
                                         // The client id is stored whole after the prefix, commas
                                         // included.
-                                        string dataArrSub1 = dataArrStr1.Replace("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":", "");
-                                        UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTCID = dataArrSub1;
+                                        UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTCID = dataArrStr1.Replace("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":", "");
                                     }
                                     break;
                                 }
@@ -1839,8 +1836,7 @@ namespace MiniDtu_Pro.Service
                                     {
                                         // The SSL enable value is stored whole after the prefix,
                                         // with no count check.
-                                        string dataArrSub1 = dataArrStr1.Replace("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":", "");
-                                        UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTSSLEN = dataArrSub1;
+                                        UtilParam.devEntity.channelEntityArr[i_socket].mqttEntity.MQTTSSLEN = dataArrStr1.Replace("+" + UtilParam.ReadATOrderList[index_i].KeyInstruction + ":", "");
                                         Console.Write("MQTTSSLEN");
                                     }
                                     break;

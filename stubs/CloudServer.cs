@@ -1,5 +1,5 @@
 // Stands in for the cloud registration server: POST /prod-api/iot/snManager/addSn with
-// {"sn","model","key"} registers a device serial number, as MainWindow.9 (AddDev_cloud_m) does.
+// {"sn","model","key"} registers a device serial number, as MainWindow.Cloud (AddDev_cloud_m) does.
 using System.Net;
 using System.Text;
 using System.Text.Json;

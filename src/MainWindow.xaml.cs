@@ -138,8 +138,8 @@ namespace MiniDtu_Pro
                 try
                 {
                     // Centres the panel using the new width and height.
-                    Canvas.SetLeft(SubShowContent, (ai() - width) / 2);
-                    Canvas.SetTop(SubShowContent, (aj() - height) / 2);
+                    Canvas.SetLeft(SubShowContent, (PanelAreaWidth() - width) / 2);
+                    Canvas.SetTop(SubShowContent, (PanelAreaHeight() - height) / 2);
                     SubShowContent.Width = width;
                     SubShowContent.Height = height;
                     SubShowCtr.Width = width - 2;
@@ -201,7 +201,7 @@ namespace MiniDtu_Pro
         /// <summary>
         /// 浮动面板所在区域的宽度
         /// </summary>
-        private double ai()
+        private double PanelAreaWidth()
         {
             return window_border.ActualWidth;
         }
@@ -209,7 +209,7 @@ namespace MiniDtu_Pro
         /// <summary>
         /// 浮动面板所在区域的高度
         /// </summary>
-        private double aj()
+        private double PanelAreaHeight()
         {
             return window_border.ActualHeight;
         }

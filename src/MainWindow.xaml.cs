@@ -157,20 +157,19 @@ namespace MiniDtu_Pro
         private Point _mouseDownControlPosition;
 
         private void Button_MouseDown(object sender = default(object), MouseButtonEventArgs e = default(MouseButtonEventArgs)) {
-            var mouseDownButton_ = sender as Canvas;
             // Whatever sender raised the event, the drag always moves the floating sub-panel.
-            mouseDownButton_ = SubShowContent;
+            var canvas = SubShowContent;
             _isMouseDown = true;
             _mouseDownPosition = e.GetPosition(this);
-            var left = Canvas.GetLeft(mouseDownButton_);
-            var top = Canvas.GetTop(mouseDownButton_);
+            var left = Canvas.GetLeft(canvas);
+            var top = Canvas.GetTop(canvas);
 
             // Canvas.GetLeft and GetTop return NaN when no position has been set, so NaN is
             // treated as 0 to keep the drag offset arithmetic finite.
             _mouseDownControlPosition = new Point(double.IsNaN(left) ? 0 : left, double.IsNaN(top) ? 0 : top);
             // Capturing the mouse keeps move and up events arriving even when the pointer leaves
             // the panel during a fast drag.
-            mouseDownButton_.CaptureMouse();
+            canvas.CaptureMouse();
         }
         private void Button_MouseMove(object sender = default(object), System.Windows.Input.MouseEventArgs e = default(System.Windows.Input.MouseEventArgs)) {
             if (!_isMouseDown)
@@ -185,9 +184,9 @@ namespace MiniDtu_Pro
             Canvas.SetTop(canvas, _mouseDownControlPosition.Y + offset.Y);
         }
         private void Button_MouseUp(object sender = default(object), MouseButtonEventArgs e = default(MouseButtonEventArgs)) {
-            var mouseUpButton_ = SubShowContent;
+            var canvas = SubShowContent;
             _isMouseDown = false;
-            mouseUpButton_.ReleaseMouseCapture();
+            canvas.ReleaseMouseCapture();
         }
         private DispatcherTimer _resizeTimer;
         private int countLine = 0;

@@ -37,19 +37,19 @@ namespace MiniDtu_Pro
                 // The fix string per channel is the register and jump pack isHex flags joined by
                 // '|'. Five channels are assumed, so channelEntityArr needs at least five entries
                 // or the catch reports a write failure.
-                string MQTTSSL_Set_A = UtilParam.devEntity.channelEntityArr[0].registerPackEntity.isHex + "|"
+                string channela_fix_str = UtilParam.devEntity.channelEntityArr[0].registerPackEntity.isHex + "|"
                            + UtilParam.devEntity.channelEntityArr[0].jumpPackEntity.isHex;
 
-                string MQTTSSL_Set_B = UtilParam.devEntity.channelEntityArr[1].registerPackEntity.isHex + "|"
+                string channelb_fix_str = UtilParam.devEntity.channelEntityArr[1].registerPackEntity.isHex + "|"
                            + UtilParam.devEntity.channelEntityArr[1].jumpPackEntity.isHex;
 
-                string MQTTSSL_Set_C = UtilParam.devEntity.channelEntityArr[2].registerPackEntity.isHex + "|"
+                string channelc_fix_str = UtilParam.devEntity.channelEntityArr[2].registerPackEntity.isHex + "|"
                            + UtilParam.devEntity.channelEntityArr[2].jumpPackEntity.isHex;
 
-                string MQTTSSL_Set_D = UtilParam.devEntity.channelEntityArr[3].registerPackEntity.isHex + "|"
+                string channeld_fix_str = UtilParam.devEntity.channelEntityArr[3].registerPackEntity.isHex + "|"
                            + UtilParam.devEntity.channelEntityArr[3].jumpPackEntity.isHex;
 
-                string MQTTSSL_Set_E = UtilParam.devEntity.channelEntityArr[4].registerPackEntity.isHex + "|"
+                string channele_fix_str = UtilParam.devEntity.channelEntityArr[4].registerPackEntity.isHex + "|"
                            + UtilParam.devEntity.channelEntityArr[4].jumpPackEntity.isHex;
 
 
@@ -102,11 +102,11 @@ namespace MiniDtu_Pro
                 + "channelc_mqttssl_set:" + channelc_mqttssl_set + "\n"
                 + "channeld_mqttssl_set:" + channeld_mqttssl_set + "\n"
                 + "channele_mqttssl_set:" + channele_mqttssl_set + "\n"
-                + "channela_fix_str:" + MQTTSSL_Set_A + "\n"
-                + "channelb_fix_str:" + MQTTSSL_Set_B + "\n"
-                + "channelc_fix_str:" + MQTTSSL_Set_C + "\n"
-                + "channeld_fix_str:" + MQTTSSL_Set_D + "\n"
-                + "channele_fix_str:" + MQTTSSL_Set_E + "\n"
+                + "channela_fix_str:" + channela_fix_str + "\n"
+                + "channelb_fix_str:" + channelb_fix_str + "\n"
+                + "channelc_fix_str:" + channelc_fix_str + "\n"
+                + "channeld_fix_str:" + channeld_fix_str + "\n"
+                + "channele_fix_str:" + channele_fix_str + "\n"
                 + "IsSendNewLine:" + IsSendNewLine.IsChecked.ToString() + "\n"
                 + "upg_isUseATCode:" + UtilParam.isUseATCode.ToString();
 

@@ -286,7 +286,7 @@ namespace MiniDtu_Pro
                          UtilParam.serialOperateService.Serial.Write("+++");
                          int bufLen = 0;
                          int timeOut = 100;
-                         List<byte> tlj = new List<byte>();
+                         List<byte> received = new List<byte>();
                          while (true)
                          {
                              bufLen = UtilParam.ringBufferRev.Count;
@@ -294,8 +294,7 @@ namespace MiniDtu_Pro
                              {
                                     for (int num = 0; num < bufLen; num++)
                                     {
-                                        var by = UtilParam.ringBufferRev.Dequeue();
-                                        tlj.Add(by);
+                                        received.Add(UtilParam.ringBufferRev.Dequeue());
                                      }
                              }
                              if (timeOut < 0)
@@ -305,7 +304,7 @@ namespace MiniDtu_Pro
                              }
                              // Two bytes are enough for the checks below, so reading stops once
                              // more than one has arrived.
-                             if (tlj.Count > 1)
+                             if (received.Count > 1)
                              {
                                  break;
                              }
@@ -325,30 +324,30 @@ namespace MiniDtu_Pro
 
                          // A lone byte counts only when it is 0x61. Longer replies are checked for
                          // "OK" at the start or the end, or 0x61 at either end.
-                         if (tlj.Count == 1)
+                         if (received.Count == 1)
                          {
-                             if (tlj[0] == 0x61)
+                             if (received[0] == 0x61)
                              {
                                 UtilParam.is_uart_rev_show = true;
                                 Tool.UIUtil.AddDebugText("串口波特率匹配成功.", (Brush)Brushes.Green);
                                 return true;
                              }
                          }
-                         else if (tlj.Count >= 2)
+                         else if (received.Count >= 2)
                          {
-                             if (tlj[0] == 0x4F && tlj[1] == 0x4B)
+                             if (received[0] == 0x4F && received[1] == 0x4B)
                             {
                                 UtilParam.is_uart_rev_show = true;
                                 Tool.UIUtil.AddDebugText("串口波特率匹配成功.", (Brush)Brushes.Green);
                                 return true;
                             }
-                            else if (tlj[0] == 0x61 || tlj[tlj.Count - 1] == 0x61)
+                            else if (received[0] == 0x61 || received[received.Count - 1] == 0x61)
                             {
                                 UtilParam.is_uart_rev_show = true;
                                 Tool.UIUtil.AddDebugText("串口波特率匹配成功.", (Brush)Brushes.Green);
                                 return true;
                             }
-                            else if (tlj[tlj.Count-2] == 0x4F && tlj[tlj.Count - 1] == 0x4B)
+                            else if (received[received.Count-2] == 0x4F && received[received.Count - 1] == 0x4B)
                             {
                                 UtilParam.is_uart_rev_show = true;
                                 Tool.UIUtil.AddDebugText("串口波特率匹配成功.", (Brush)Brushes.Green);
@@ -420,7 +419,7 @@ namespace MiniDtu_Pro
                         // The timeout counts only the passes that found the buffer empty, so a
                         // steady trickle of bytes can keep the loop alive past 300 passes.
                         int timeOut = 300;
-                        List<byte> tlj = new List<byte>();
+                        List<byte> received = new List<byte>();
                         while (true)
                         {
                             bufLen = UtilParam.ringBufferRev.Count;
@@ -428,8 +427,7 @@ namespace MiniDtu_Pro
                             {
                                 for (int num = 0; num < bufLen; num++)
                                 {
-                                    var by = UtilParam.ringBufferRev.Dequeue();
-                                    tlj.Add(by);
+                                    received.Add(UtilParam.ringBufferRev.Dequeue());
                                 }
                             }
                             if (timeOut < 0)
@@ -439,7 +437,7 @@ namespace MiniDtu_Pro
                             }
                             // Four bytes are enough to decide; the loop stops here instead of
                             // waiting for the full frame.
-                            if (tlj.Count > 3)
+                            if (received.Count > 3)
                             {
                                 break;
                             }
@@ -462,7 +460,7 @@ namespace MiniDtu_Pro
                         // sent. After that, the wait lets the rest of the echo arrive so the ring
                         // buffer can be cleared, which keeps stray probe bytes out of later
                         // traffic.
-                        if (tlj.Count >= 3 && tlj[0] == send_temp[0] && tlj[1] == send_temp[1] && tlj[2] == send_temp[2])
+                        if (received.Count >= 3 && received[0] == send_temp[0] && received[1] == send_temp[1] && received[2] == send_temp[2])
                         {
                             Util.delayMs(charTime);
                             UtilParam.ringBufferRev.Clear();

@@ -275,7 +275,7 @@ namespace MiniDtu_Pro
                  do
                  {
                     baud = UtilParam.comParam.baudRates[UtilParam.AutoBaudIndex];
-                    Tool.UIUtil.AddDebugText("尝试串口波特率" + baud.ToString() + "...", (Brush)Brushes.Orange);
+                    Tool.UIUtil.AddDebugText("尝试串口波特率" + baud.ToString() + "...", Brushes.Orange);
                     this.write_lb_status("尝试串口波特率" + baud.ToString() + "...", Colors.Orange);
                     UtilParam.is_uart_rev_show = false;
 
@@ -329,7 +329,7 @@ namespace MiniDtu_Pro
                              if (received[0] == 0x61)
                              {
                                 UtilParam.is_uart_rev_show = true;
-                                Tool.UIUtil.AddDebugText("串口波特率匹配成功.", (Brush)Brushes.Green);
+                                Tool.UIUtil.AddDebugText("串口波特率匹配成功.", Brushes.Green);
                                 return true;
                              }
                          }
@@ -338,19 +338,19 @@ namespace MiniDtu_Pro
                              if (received[0] == 0x4F && received[1] == 0x4B)
                             {
                                 UtilParam.is_uart_rev_show = true;
-                                Tool.UIUtil.AddDebugText("串口波特率匹配成功.", (Brush)Brushes.Green);
+                                Tool.UIUtil.AddDebugText("串口波特率匹配成功.", Brushes.Green);
                                 return true;
                             }
                             else if (received[0] == 0x61 || received[received.Count - 1] == 0x61)
                             {
                                 UtilParam.is_uart_rev_show = true;
-                                Tool.UIUtil.AddDebugText("串口波特率匹配成功.", (Brush)Brushes.Green);
+                                Tool.UIUtil.AddDebugText("串口波特率匹配成功.", Brushes.Green);
                                 return true;
                             }
                             else if (received[received.Count-2] == 0x4F && received[received.Count - 1] == 0x4B)
                             {
                                 UtilParam.is_uart_rev_show = true;
-                                Tool.UIUtil.AddDebugText("串口波特率匹配成功.", (Brush)Brushes.Green);
+                                Tool.UIUtil.AddDebugText("串口波特率匹配成功.", Brushes.Green);
                                 return true;
                             }
                         }
@@ -373,7 +373,7 @@ namespace MiniDtu_Pro
             {
                 UtilParam.serialOperateService.CloseSerialForce();
                 UtilParam.is_uart_rev_show = true;
-                Tool.UIUtil.AddDebugText("尝试波特率失败,串口通信异常,请检查.", (Brush)Brushes.Red);
+                Tool.UIUtil.AddDebugText("尝试波特率失败,串口通信异常,请检查.", Brushes.Red);
                 return false;
             }
 
@@ -390,7 +390,7 @@ namespace MiniDtu_Pro
                     // AutoBaudIndex is shared state, so a later call resumes from the rate where
                     // the last probe stopped rather than from the first entry.
                     baud = UtilParam.comParam.baudRates[UtilParam.AutoBaudIndex];
-                    Tool.UIUtil.AddDebugText("尝试串口波特率" + baud.ToString() + "...", (Brush)Brushes.Orange);
+                    Tool.UIUtil.AddDebugText("尝试串口波特率" + baud.ToString() + "...", Brushes.Orange);
                     this.write_lb_status("尝试串口波特率" + baud.ToString() + "...", Colors.Orange);
                     // Received bytes are kept off the display while probing so probe replies are
                     // not shown to the user; every exit path turns this back on.
@@ -465,7 +465,7 @@ namespace MiniDtu_Pro
                             Util.delayMs(charTime);
                             UtilParam.ringBufferRev.Clear();
                             UtilParam.is_uart_rev_show = true;
-                            Tool.UIUtil.AddDebugText("串口波特率匹配成功.", (Brush)Brushes.Green);
+                            Tool.UIUtil.AddDebugText("串口波特率匹配成功.", Brushes.Green);
                             return true;
                         }
                         Thread.Sleep(1);
@@ -489,7 +489,7 @@ namespace MiniDtu_Pro
             {
                 UtilParam.serialOperateService.CloseSerialForce();
                 UtilParam.is_uart_rev_show = true;
-                Tool.UIUtil.AddDebugText("尝试波特率失败,串口通信异常,请检查.", (Brush)Brushes.Red);
+                Tool.UIUtil.AddDebugText("尝试波特率失败,串口通信异常,请检查.", Brushes.Red);
                 return false;
             }
 

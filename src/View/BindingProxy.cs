@@ -20,7 +20,7 @@ namespace MiniDtu_Pro.View
         {
             // The value lives in a dependency property instead of a plain field, so it can be the
             // target of a binding.
-            get { return (object)GetValue(DataProperty); }
+            get { return GetValue(DataProperty); }
             set { SetValue(DataProperty, value); }
         }
 

@@ -64,8 +64,8 @@ namespace MiniDtu_Pro
             // inside MainService.Btn_begin_set_m must match this type.
             Thread thread = new Thread(new ParameterizedThreadStart(MainService.Btn_begin_set_m));
             // "+++" is the sequence that enters setup mode. It is passed as the thread argument.
-            string isOnlyset = (string)"+++";
-            thread.Start(isOnlyset);
+            string order = "+++";
+            thread.Start(order);
         }
 
         /// <summary>

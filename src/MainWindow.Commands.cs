@@ -546,8 +546,7 @@ namespace MiniDtu_Pro
                         // Each character becomes its code in uppercase hex followed by a space.
                         // For example, "AT" becomes "41 54 ". "X2" is only a minimum width, so a
                         // character above 0xFF gives more than two digits.
-                        string strtemp1 = string.Concat(((temp[i].ToString()).Select(c => Convert.ToInt32(c).ToString("X2"))));
-                        strtemp = strtemp + strtemp1 + " ";
+                        strtemp = strtemp + string.Concat(((temp[i].ToString()).Select(c => Convert.ToInt32(c).ToString("X2")))) + " ";
 
                     }
                     viewModel.SendCustViewE.SendText = strtemp;

@@ -358,8 +358,7 @@ namespace MiniDtu_Pro
             var textRange = new TextRange(pollCustomFrm.UploadReferenceFormat.Document.ContentStart, pollCustomFrm.UploadReferenceFormat.Document.ContentEnd);
             // TextRange.Text flattens the document to plain text. Paragraph breaks become line
             // breaks, and formatting is dropped.
-            var t = textRange.Text;
-            UtilParam.devEntity.poll.pollCustomJson.UploadReferenceFormat = t;
+            UtilParam.devEntity.poll.pollCustomJson.UploadReferenceFormat = textRange.Text;
         }
         #endregion
         #region CRC函数

@@ -503,19 +503,19 @@ namespace MiniDtu_Pro
             otherSetFrm.setTitle("APN 设置");
             otherSetFrm.Width = 380;
             otherSetFrm.Height = 210;
-            double a = 0;
-            double b = 0;
+            double main_left = 0;
+            double main_top = 0;
             if (this.WindowState != WindowState.Maximized)
             {
-                a = this.Left;
-                b = this.Top;
+                main_left = this.Left;
+                main_top = this.Top;
             }
             // Centres the dialog horizontally on the main window. When maximized, Left is left at
             // 0, so for example a 1280-wide window and a 380-wide dialog give 0 + 640 - 190 = 450.
-            otherSetFrm.Left = (int)(a + (this.Width / 2 - otherSetFrm.Width / 2));
+            otherSetFrm.Left = (int)(main_left + (this.Width / 2 - otherSetFrm.Width / 2));
             // Only the vertical midpoint of the window is used here, so the dialog's top sits at
             // half the window height below the window's top.
-            otherSetFrm.Top = (int)((b) + (this.Height / 2));
+            otherSetFrm.Top = (int)((main_top) + (this.Height / 2));
 
 
             otherSetFrm.Owner = this;
@@ -573,19 +573,19 @@ namespace MiniDtu_Pro
                     otherSetFrm.setTitle("边缘计算 设置");
                     otherSetFrm.Width = 1100;
                     otherSetFrm.Height = 600;
-                    double a = 0;
-                    double b = 0;
+                    double main_left = 0;
+                    double main_top = 0;
                     if (this.WindowState != WindowState.Maximized)
                     {
-                        a = this.Left;
-                        b = this.Top;
+                        main_left = this.Left;
+                        main_top = this.Top;
                     }
                     MainService.ctr_hide();
                     POLL_CTR.Visibility = Visibility.Visible;
-                    otherSetFrm.Left = (int)(a + (this.Width / 2 - otherSetFrm.Width / 2));
+                    otherSetFrm.Left = (int)(main_left + (this.Width / 2 - otherSetFrm.Width / 2));
                     // Unlike the APN dialog, the top is placed 50 units below the window's Top
                     // rather than at its vertical midpoint.
-                    otherSetFrm.Top = (int)((b) + 50);
+                    otherSetFrm.Top = (int)((main_top) + 50);
                     otherSetFrm.Owner = this;
                     otherSetFrm.ContainerShow.Visibility = Visibility.Visible;
                     // Same re-parenting rule as the APN dialog: POLL_CTR must be detached from

@@ -11,6 +11,7 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using Microsoft.Win32;
 using System.Threading;
+using MiniDtu_Pro.Models;
 
 namespace MiniDtu_Pro
 {
@@ -598,10 +599,10 @@ namespace MiniDtu_Pro
 
 
 
-            if (UtilParam.workStatus == 1)
+            if (UtilParam.workStatus == (int)WorkStatus.Busy)
                 return;
 
-            if (UtilParam.conStatus != 1)
+            if (UtilParam.conStatus != (int)ConnectStatus.Open)
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     try
@@ -627,7 +628,7 @@ namespace MiniDtu_Pro
                 // The buttons are disabled and the busy flag is set before the thread starts. This
                 // closes the window in which a second click could start another serial exchange.
                 MainService.setBtnEnable(this, false);
-                UtilParam.workStatus = 1;
+                UtilParam.workStatus = (int)WorkStatus.Busy;
                 Thread get_dev_info1 = new Thread(Dev_cloud_m);
                 get_dev_info1.Start();
             }
@@ -908,10 +909,10 @@ namespace MiniDtu_Pro
         /// </summary>
         private void ShowProCode_Click(object sender, RoutedEventArgs e)
         {
-            if (UtilParam.workStatus == 1)
+            if (UtilParam.workStatus == (int)WorkStatus.Busy)
                 return;
 
-            if (UtilParam.conStatus != 1)
+            if (UtilParam.conStatus != (int)ConnectStatus.Open)
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     try
@@ -935,7 +936,7 @@ namespace MiniDtu_Pro
 
 
                 MainService.setBtnEnable(this, false);
-                UtilParam.workStatus = 1;
+                UtilParam.workStatus = (int)WorkStatus.Busy;
                 Thread get_dev_info1 = new Thread(Dev_cloud_m);
                 get_dev_info1.Start();
             }
@@ -948,10 +949,10 @@ namespace MiniDtu_Pro
         /// </summary>
         private void AddCloud_Click(object sender, RoutedEventArgs e)
         {
-            if (UtilParam.workStatus == 1)
+            if (UtilParam.workStatus == (int)WorkStatus.Busy)
                 return;
 
-            if (UtilParam.conStatus != 1)
+            if (UtilParam.conStatus != (int)ConnectStatus.Open)
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     try
@@ -975,7 +976,7 @@ namespace MiniDtu_Pro
 
 
                 MainService.setBtnEnable(this, false);
-                UtilParam.workStatus = 1;
+                UtilParam.workStatus = (int)WorkStatus.Busy;
                 Thread get_dev_info1 = new Thread(AddDev_cloud_m);
                 get_dev_info1.Start();
             }
@@ -984,10 +985,10 @@ namespace MiniDtu_Pro
 
         private void PrintProCode_Click(object sender, RoutedEventArgs e)
         {
-            if (UtilParam.workStatus == 1)
+            if (UtilParam.workStatus == (int)WorkStatus.Busy)
                 return;
 
-            if (UtilParam.conStatus != 1)
+            if (UtilParam.conStatus != (int)ConnectStatus.Open)
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     try
@@ -1011,17 +1012,17 @@ namespace MiniDtu_Pro
                 mode_print = 0;
 
                 MainService.setBtnEnable(this, false);
-                UtilParam.workStatus = 1;
+                UtilParam.workStatus = (int)WorkStatus.Busy;
                 Thread get_dev_info1 = new Thread(Send_Dev_cloud_m);
                 get_dev_info1.Start();
             }
         }
         private void PrintProCodeUnify_Click(object sender, RoutedEventArgs e)
         {
-            if (UtilParam.workStatus == 1)
+            if (UtilParam.workStatus == (int)WorkStatus.Busy)
                 return;
 
-            if (UtilParam.conStatus != 1)
+            if (UtilParam.conStatus != (int)ConnectStatus.Open)
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     try
@@ -1043,7 +1044,7 @@ namespace MiniDtu_Pro
                 mode_print = 1;
 
                 MainService.setBtnEnable(this, false);
-                UtilParam.workStatus = 1;
+                UtilParam.workStatus = (int)WorkStatus.Busy;
                 Thread get_dev_info1 = new Thread(Send_Dev_cloud_m);
                 get_dev_info1.Start();
             }

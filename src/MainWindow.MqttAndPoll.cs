@@ -18,6 +18,7 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using MiniDtu_Pro.Entity;
 using MiniDtu_Pro.Service;
+using MiniDtu_Pro.Models;
 
 namespace MiniDtu_Pro
 {
@@ -541,10 +542,10 @@ namespace MiniDtu_Pro
             {
                 // workStatus 1 marks a poll-list operation in progress. Add, Delete and Clear all
                 // check it, so only one of them runs at a time.
-                if (UtilParam.workStatus == 1)
+                if (UtilParam.workStatus == (int)WorkStatus.Busy)
                     return;
                 AddPollChild.IsEnabled = false;
-                UtilParam.workStatus = 1;
+                UtilParam.workStatus = (int)WorkStatus.Busy;
                 // The actual add runs on a new thread. That thread resets workStatus and the
                 // button when it finishes.
                 Thread thd = new Thread(AddPollChild_m);
@@ -667,10 +668,10 @@ namespace MiniDtu_Pro
         {
             try
             {
-                if (UtilParam.workStatus == 1)
+                if (UtilParam.workStatus == (int)WorkStatus.Busy)
                     return;
                 DelPollChild.IsEnabled = false;
-                UtilParam.workStatus = 1;
+                UtilParam.workStatus = (int)WorkStatus.Busy;
                 Thread thd = new Thread(DelPollChild_m);
                 thd.Start();
             }
@@ -722,13 +723,13 @@ namespace MiniDtu_Pro
         {
             try
             {
-                if (UtilParam.workStatus == 1)
+                if (UtilParam.workStatus == (int)WorkStatus.Busy)
                     return;
                     // The button is disabled before the thread starts, so a second click cannot
                     // start another clear. The failure text here reads "delete failed" rather than
                     // "clear failed".
                     ClearPollChild.IsEnabled = false;
-                UtilParam.workStatus = 1;
+                UtilParam.workStatus = (int)WorkStatus.Busy;
                 Thread thd = new Thread(ClearPollChild_m);
                 thd.Start();
             }

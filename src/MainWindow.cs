@@ -15,6 +15,7 @@ using MiniDtu_Pro.Service;
 using System.Windows.Threading;
 using System.Windows.Media.Media3D;
 using MiniDtu_Pro.Tool;
+using MiniDtu_Pro.Models;
 
 namespace MiniDtu_Pro
 {
@@ -230,7 +231,7 @@ namespace MiniDtu_Pro
 
 
                             // conStatus = 1 sends the next button press to the close branch.
-                            UtilParam.conStatus = 1;
+                            UtilParam.conStatus = (int)ConnectStatus.Open;
                             UtilParam.is_uart_rev_show = true;//打开debug信息
 
                             //打开串口后设置接收超时值
@@ -307,7 +308,7 @@ namespace MiniDtu_Pro
 
 
 
-                        UtilParam.conStatus = 1;
+                        UtilParam.conStatus = (int)ConnectStatus.Open;
                         UtilParam.is_uart_rev_show = true;//打开debug信息
 
 
@@ -451,12 +452,12 @@ namespace MiniDtu_Pro
         {
             // Presses are ignored while a read is already running. workStatus is set to 1 below
             // and reset when the port closes.
-            if (UtilParam.workStatus == 1)//当前工作状态为 正在工作
+            if (UtilParam.workStatus == (int)WorkStatus.Busy)//当前工作状态为 正在工作
             {
                 return;
             }
 
-            if (UtilParam.conStatus != 1)//当前无串口
+            if (UtilParam.conStatus != (int)ConnectStatus.Open)//当前无串口
             {
                 this.Dispatcher.Invoke(new Action(() =>
                 {
@@ -484,7 +485,7 @@ namespace MiniDtu_Pro
 
             //禁止参数设置页的按钮共功能
             MainService.setBtnEnable(this, false);
-            UtilParam.workStatus = 1;
+            UtilParam.workStatus = (int)WorkStatus.Busy;
 
             UtilParam.is_uart_rev_show = true;//打开debug信息
 

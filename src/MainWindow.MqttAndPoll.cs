@@ -434,7 +434,7 @@ namespace MiniDtu_Pro
                         try
                         {
                             viewModel.StatusText = "添加失败,已达到最大数量(" + UtilParam.pollChildsQty.ToString() + "条).";
-                            viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(255), Convert.ToByte(0), Convert.ToByte(0)));
+                            viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
                             UtilParam.workStatus = 0;
                             AddPollChild.IsEnabled = true;
                         }
@@ -494,7 +494,7 @@ namespace MiniDtu_Pro
                                 try
                                 {
                                     viewModel.StatusText = "添加完成.";
-                                    viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(0), Convert.ToByte(0), Convert.ToByte(255)));
+                                    viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(0, 0, 255));
                                 }
                                 catch (Exception)
                                 {
@@ -522,7 +522,7 @@ namespace MiniDtu_Pro
                     try
                     {
                         viewModel.StatusText = "添加失败,请重试.";
-                        viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(255), Convert.ToByte(0), Convert.ToByte(0)));
+                        viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
                         UtilParam.workStatus = 0;
                         AddPollChild.IsEnabled = true;
                     }
@@ -554,7 +554,7 @@ namespace MiniDtu_Pro
             catch (Exception)
             {
                 viewModel.StatusText = "添加失败,请重试.";
-                viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(255), Convert.ToByte(0), Convert.ToByte(0)));
+                viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
                 UtilParam.workStatus = 0;
                 AddPollChild.IsEnabled = true;
             }
@@ -622,7 +622,7 @@ namespace MiniDtu_Pro
                                     try
                                     {
                                         viewModel.StatusText = "删除完成.";
-                                        viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(0), Convert.ToByte(0), Convert.ToByte(255)));
+                                        viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(0, 0, 255));
                                     }
                                     catch (Exception)
                                     {
@@ -649,7 +649,7 @@ namespace MiniDtu_Pro
                     try
                     {
                         viewModel.StatusText = "删除失败,请重试.";
-                        viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(255), Convert.ToByte(0), Convert.ToByte(0)));
+                        viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
                         UtilParam.workStatus = 0;
                         DelPollChild.IsEnabled = true;
                     }
@@ -678,7 +678,7 @@ namespace MiniDtu_Pro
             catch (Exception)
             {
                 viewModel.StatusText = "删除失败,请重试.";
-                viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(255), Convert.ToByte(0), Convert.ToByte(0)));
+                viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
                 UtilParam.workStatus = 0;
                 DelPollChild.IsEnabled = true;
             }
@@ -699,7 +699,7 @@ namespace MiniDtu_Pro
                     this.Dispatcher.Invoke(new Action(delegate
                     {
                         viewModel.StatusText = "清空完成.";
-                        viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(0), Convert.ToByte(0), Convert.ToByte(255)));
+                        viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(0, 0, 255));
                     }
                     ), null);
                 }
@@ -710,7 +710,7 @@ namespace MiniDtu_Pro
                 this.Dispatcher.Invoke(new Action(delegate
                 {
                     viewModel.StatusText = "清空失败,请重试.";
-                    viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(255), Convert.ToByte(0), Convert.ToByte(0)));
+                    viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
                     UtilParam.workStatus = 0;
                     ClearPollChild.IsEnabled = true;
                 }
@@ -736,7 +736,7 @@ namespace MiniDtu_Pro
             catch (Exception)
             {
                 viewModel.StatusText = "删除失败,请重试.";
-                viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(255), Convert.ToByte(0), Convert.ToByte(0)));
+                viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
                 UtilParam.workStatus = 0;
                 ClearPollChild.IsEnabled = true;
             }
@@ -753,7 +753,7 @@ namespace MiniDtu_Pro
                         try
                         {
                             viewModel.StatusText = "设备未打开，请先打开.";
-                            viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(255), Convert.ToByte(0), Convert.ToByte(0)));
+                            viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
                         }
                         catch (Exception)
                         {
@@ -798,7 +798,7 @@ namespace MiniDtu_Pro
             catch (Exception)
             {
                 viewModel.StatusText = "打开升级失败,请重试.";
-                viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(Convert.ToByte(255), Convert.ToByte(0), Convert.ToByte(0)));
+                viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
             }
         }
     }

@@ -122,8 +122,7 @@ namespace MiniDtu_Pro
                 // existing-file branch adds a trailing newline through WriteLine.
                 if (!File.Exists(Connection_Information_Folder))
                 {
-                    FileStream file;
-                    file = new FileStream(Connection_Information_Folder, FileMode.Create, FileAccess.Write);
+                    FileStream file = new FileStream(Connection_Information_Folder, FileMode.Create, FileAccess.Write);
                     StreamWriter wr = new StreamWriter(file);
                     wr.Write(All_Item_Str);
                     wr.Flush();
@@ -133,8 +132,7 @@ namespace MiniDtu_Pro
                 else
                 {
 
-                    FileStream file;
-                    file = new FileStream(Connection_Information_Folder, FileMode.Create, FileAccess.Write);
+                    FileStream file = new FileStream(Connection_Information_Folder, FileMode.Create, FileAccess.Write);
                     StreamWriter wr = new StreamWriter(file);
                     wr.WriteLine(All_Item_Str);
                     wr.Close();
@@ -159,8 +157,7 @@ namespace MiniDtu_Pro
                 string hexset = Util.ByteToHexStr(arrayBefor, arrayBefor.Length);
                 if (!File.Exists(localSetInfoPath))
                 {
-                    FileStream file;
-                    file = new FileStream(localSetInfoPath, FileMode.Create, FileAccess.Write);
+                    FileStream file = new FileStream(localSetInfoPath, FileMode.Create, FileAccess.Write);
                     StreamWriter wr = new StreamWriter(file);
                     wr.Write(hexset);
                     wr.Flush();
@@ -169,8 +166,7 @@ namespace MiniDtu_Pro
                 }
                 else
                 {
-                    FileStream file;
-                    file = new FileStream(localSetInfoPath, FileMode.Create, FileAccess.Write);
+                    FileStream file = new FileStream(localSetInfoPath, FileMode.Create, FileAccess.Write);
                     StreamWriter wr = new StreamWriter(file);
                     wr.WriteLine(hexset);
                     wr.Close();

@@ -111,7 +111,7 @@ namespace MiniDtu_Pro
                 + "upg_isUseATCode:" + UtilParam.isUseATCode.ToString();
 
 
-                string Connection_Information_Folder = UtilParam.Local_Connection_Information_Folder + "\\" + UtilParam.Local_Connection_Information_Folder_URL;
+                string localConInfoPath = UtilParam.Local_Connection_Information_Folder + "\\" + UtilParam.Local_Connection_Information_Folder_URL;
                 // Only the folder is created here; the file under it is created or truncated by
                 // FileMode.Create below.
                 if (!Directory.Exists(UtilParam.Local_Connection_Information_Folder))
@@ -120,9 +120,9 @@ namespace MiniDtu_Pro
                 }
                 // Both branches truncate and rewrite the file. The only difference is that the
                 // existing-file branch adds a trailing newline through WriteLine.
-                if (!File.Exists(Connection_Information_Folder))
+                if (!File.Exists(localConInfoPath))
                 {
-                    FileStream file = new FileStream(Connection_Information_Folder, FileMode.Create, FileAccess.Write);
+                    FileStream file = new FileStream(localConInfoPath, FileMode.Create, FileAccess.Write);
                     StreamWriter wr = new StreamWriter(file);
                     wr.Write(All_Item_Str);
                     wr.Flush();
@@ -132,7 +132,7 @@ namespace MiniDtu_Pro
                 else
                 {
 
-                    FileStream file = new FileStream(Connection_Information_Folder, FileMode.Create, FileAccess.Write);
+                    FileStream file = new FileStream(localConInfoPath, FileMode.Create, FileAccess.Write);
                     StreamWriter wr = new StreamWriter(file);
                     wr.WriteLine(All_Item_Str);
                     wr.Close();

@@ -131,11 +131,11 @@ namespace MiniDtu_Pro
                 UtilParam.serialOperateService.Serial.Write(b, 0, b.Length);
                 code_info = "";
 
-                int i = 0;
+                int bufLen = 0;
                 // The countdown runs from revTimeOut to -1, one poll per step. That is about
                 // revTimeOut + 2 polls, with a short delay between each. The real wait time
                 // depends on how long delayMs actually takes.
-                int len = UtilParam.revTimeOut;
+                int timeOut = UtilParam.revTimeOut;
                 bool status = false;
                 int real_len = 53;
                 List<byte> real_msg = new List<byte>();
@@ -144,12 +144,12 @@ namespace MiniDtu_Pro
 
                     // Only the count read at this moment is drained. Bytes that arrive during the
                     // drain are picked up on the next pass.
-                    i = UtilParam.ringBufferRev.Count;
+                    bufLen = UtilParam.ringBufferRev.Count;
 
-                    if (i > 0)
+                    if (bufLen > 0)
                     {
 
-                        for (int n = 0; n < i; n++)
+                        for (int n = 0; n < bufLen; n++)
                         {
                             real_msg.Add(UtilParam.ringBufferRev.Dequeue());
                         }
@@ -165,13 +165,13 @@ namespace MiniDtu_Pro
                         break;
                     }
 
-                    if (len < 0)
+                    if (timeOut < 0)
                     {
                         Console.WriteLine("超时退");
                         status = false; ;
                         break;
                     }
-                    len--;
+                    timeOut--;
                     Util.delayMs(1);//1微秒
                 }
 
@@ -297,20 +297,20 @@ namespace MiniDtu_Pro
                 string sn = "";
                 string module = "";
 
-                int i = 0;
-                int len = UtilParam.revTimeOut;
+                int bufLen = 0;
+                int timeOut = UtilParam.revTimeOut;
                 bool status = false;
                 int real_len = 53;
                 List<byte> real_msg = new List<byte>();
                 while (true)
                 {
 
-                    i = UtilParam.ringBufferRev.Count;
+                    bufLen = UtilParam.ringBufferRev.Count;
 
-                    if (i > 0)
+                    if (bufLen > 0)
                     {
 
-                        for (int n = 0; n < i; n++)
+                        for (int n = 0; n < bufLen; n++)
                         {
                             real_msg.Add(UtilParam.ringBufferRev.Dequeue());
                         }
@@ -324,13 +324,13 @@ namespace MiniDtu_Pro
                         break;
                     }
 
-                    if (len < 0)
+                    if (timeOut < 0)
                     {
                         Console.WriteLine("超时退");
                         status = false; ;
                         break;
                     }
-                    len--;
+                    timeOut--;
                     Util.delayMs(1);//1微秒
                 }
 
@@ -487,20 +487,20 @@ namespace MiniDtu_Pro
 
 
 
-                int i = 0;
-                int len = UtilParam.revTimeOut;
+                int bufLen = 0;
+                int timeOut = UtilParam.revTimeOut;
                 bool status = false;
                 int real_len = 53;
                 List<byte> real_msg = new List<byte>();
                 while (true)
                 {
 
-                    i = UtilParam.ringBufferRev.Count;
+                    bufLen = UtilParam.ringBufferRev.Count;
 
-                    if (i > 0)
+                    if (bufLen > 0)
                     {
 
-                        for (int n = 0; n < i; n++)
+                        for (int n = 0; n < bufLen; n++)
                         {
                             real_msg.Add(UtilParam.ringBufferRev.Dequeue());
                         }
@@ -514,13 +514,13 @@ namespace MiniDtu_Pro
                         break;
                     }
 
-                    if (len < 0)
+                    if (timeOut < 0)
                     {
                         Console.WriteLine("超时退");
                         status = false; ;
                         break;
                     }
-                    len--;
+                    timeOut--;
                     Util.delayMs(1);//1微秒
                 }
 

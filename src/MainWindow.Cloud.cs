@@ -106,19 +106,19 @@ namespace MiniDtu_Pro
 
                 int p = 0;
 
-                byte[] b = new byte[7];
-                b[p++] = 0x68;
-                b[p++] = 0x4A;
-                b[p++] = 0x52;
-                b[p++] = 0x0;
-                b[p++] = 0x0;
-                b[p++] = 0x45;
-                b[p++] = 0x2e;
+                byte[] request = new byte[7];
+                request[p++] = 0x68;
+                request[p++] = 0x4A;
+                request[p++] = 0x52;
+                request[p++] = 0x0;
+                request[p++] = 0x0;
+                request[p++] = 0x45;
+                request[p++] = 0x2e;
 
 
 
 
-                string real_str = FormatConvert.ByteToHexStrTrim(b, b.Length);
+                string real_str = FormatConvert.ByteToHexStrTrim(request, request.Length);
 
                 if (viewModel.SendCustViewE.ShowRevTimestamp)
                 {
@@ -128,7 +128,7 @@ namespace MiniDtu_Pro
 
                 // Clearing the queue keeps bytes that came before this request out of the reply.
                 UtilParam.ringBufferRev.Clear();
-                UtilParam.serialOperateService.Serial.Write(b, 0, b.Length);
+                UtilParam.serialOperateService.Serial.Write(request, 0, request.Length);
                 code_info = "";
 
                 int bufLen = 0;
@@ -270,19 +270,19 @@ namespace MiniDtu_Pro
 
                 int p = 0;
 
-                byte[] b = new byte[7];
-                b[p++] = 0x68;
-                b[p++] = 0x4A;
-                b[p++] = 0x52;
-                b[p++] = 0x0;
-                b[p++] = 0x0;
-                b[p++] = 0x45;
-                b[p++] = 0x2e;
+                byte[] request = new byte[7];
+                request[p++] = 0x68;
+                request[p++] = 0x4A;
+                request[p++] = 0x52;
+                request[p++] = 0x0;
+                request[p++] = 0x0;
+                request[p++] = 0x45;
+                request[p++] = 0x2e;
 
 
 
 
-                string real_str = FormatConvert.ByteToHexStrTrim(b, b.Length);
+                string real_str = FormatConvert.ByteToHexStrTrim(request, request.Length);
 
                 if (viewModel.SendCustViewE.ShowRevTimestamp)
                 {
@@ -291,7 +291,7 @@ namespace MiniDtu_Pro
                 UIUtil.AddDebugText(real_str, Brushes.Blue);
 
                 UtilParam.ringBufferRev.Clear();
-                UtilParam.serialOperateService.Serial.Write(b, 0, b.Length);
+                UtilParam.serialOperateService.Serial.Write(request, 0, request.Length);
 
 
                 string sn = "";
@@ -461,19 +461,19 @@ namespace MiniDtu_Pro
 
                 int p = 0;
 
-                byte[] b = new byte[7];
-                b[p++] = 0x68;
-                b[p++] = 0x4A;
-                b[p++] = 0x52;
-                b[p++] = 0x0;
-                b[p++] = 0x0;
-                b[p++] = 0x45;
-                b[p++] = 0x2e;
+                byte[] request = new byte[7];
+                request[p++] = 0x68;
+                request[p++] = 0x4A;
+                request[p++] = 0x52;
+                request[p++] = 0x0;
+                request[p++] = 0x0;
+                request[p++] = 0x45;
+                request[p++] = 0x2e;
 
 
 
 
-                string real_str = FormatConvert.ByteToHexStrTrim(b, b.Length);
+                string real_str = FormatConvert.ByteToHexStrTrim(request, request.Length);
 
                 if (viewModel.SendCustViewE.ShowRevTimestamp)
                 {
@@ -482,7 +482,7 @@ namespace MiniDtu_Pro
                 UIUtil.AddDebugText(real_str, Brushes.Blue);
 
                 UtilParam.ringBufferRev.Clear();
-                UtilParam.serialOperateService.Serial.Write(b, 0, b.Length);
+                UtilParam.serialOperateService.Serial.Write(request, 0, request.Length);
 
 
 

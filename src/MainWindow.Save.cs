@@ -17,6 +17,7 @@ using MiniDtu_Pro.Common;
 using MiniDtu_Pro.Tool;
 using MiniDtu_Pro.Service;
 using MiniDtu_Pro.Entity;
+using MiniDtu_Pro.Models;
 using System.Windows.Forms;
 
 using ZXing;
@@ -129,7 +130,7 @@ namespace MiniDtu_Pro
 
                 // Index 3 is the full save. Every settings command in this block runs only for it,
                 // and the other indexes send only their single list command further down.
-                if (index == 3)
+                if (index == (int)ATSetCmdIndex.Save)
                 {
 
                     write_lb_status("设备设置中...", Colors.Gray);
@@ -4346,11 +4347,11 @@ namespace MiniDtu_Pro
                 // The reply wait is revTimeOut plus 500 by default. Index 4 waits revTimeOut plus
                 // 3500, so with revTimeOut 1000 the waits are 1500 and 4500.
                 backLen = UtilParam.revTimeOut + 500;
-                if (index == 3)
+                if (index == (int)ATSetCmdIndex.Save)
                 {
                     backLen = UtilParam.revTimeOut + 500;
                 }
-                if (index == 4)
+                if (index == (int)ATSetCmdIndex.QueryPar)
                 {
                     backLen = UtilParam.revTimeOut + 3500;
                 }
@@ -4358,7 +4359,7 @@ namespace MiniDtu_Pro
                 // above. For index 3 it runs only once every write has succeeded.
                 bool flag = MainService.writeAT(atOrder_str, ref orderExecParam, "", backLen);
 
-                if (index == 5)
+                if (index == (int)ATSetCmdIndex.QueryLink)
                 {
                     //解析 CHANNEL 指令 设置界面内容
                     string[] channel_arr = orderExecParam.Replace("\r\n", "∷").Split('∷');
@@ -4441,7 +4442,7 @@ namespace MiniDtu_Pro
                 }));
 
 
-                if (index == 3)
+                if (index == (int)ATSetCmdIndex.Save)
                 {
 
                     this.Dispatcher.Invoke((Action)(() =>

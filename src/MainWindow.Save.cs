@@ -212,7 +212,7 @@ namespace MiniDtu_Pro
                             // with setATQty 40 gives 100 × 10 / 40 = 25%. readCount grows after
                             // every step, even a skipped one, so the bar only reaches 100% if
                             // setATQty equals the number of increments on this path.
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -301,7 +301,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -385,7 +385,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -474,7 +474,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -542,7 +542,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -611,7 +611,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -680,7 +680,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -745,7 +745,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -798,7 +798,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -850,7 +850,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -902,7 +902,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -995,7 +995,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -1048,7 +1048,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -1101,7 +1101,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -1156,7 +1156,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -1209,7 +1209,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -1301,7 +1301,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -1353,7 +1353,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -1490,7 +1490,7 @@ namespace MiniDtu_Pro
                                 {
                                     try
                                     {
-                                        progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                        progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                     }
                                     catch (Exception ex)
                                     {
@@ -1611,7 +1611,7 @@ namespace MiniDtu_Pro
                                 {
                                     try
                                     {
-                                        progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                        progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                     }
                                     catch (Exception ex)
                                     {
@@ -1727,7 +1727,7 @@ namespace MiniDtu_Pro
                                 {
                                     try
                                     {
-                                        progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                        progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                     }
                                     catch (Exception ex)
                                     {
@@ -1843,7 +1843,7 @@ namespace MiniDtu_Pro
                                 {
                                     try
                                     {
-                                        progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                        progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                     }
                                     catch (Exception ex)
                                     {
@@ -1946,7 +1946,7 @@ namespace MiniDtu_Pro
                                 {
                                     try
                                     {
-                                        progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                        progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                     }
                                     catch (Exception ex)
                                     {
@@ -1992,7 +1992,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2053,7 +2053,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2107,7 +2107,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2168,7 +2168,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2229,7 +2229,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2284,7 +2284,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2337,7 +2337,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2391,7 +2391,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2445,7 +2445,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2528,7 +2528,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2587,7 +2587,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2639,7 +2639,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2690,7 +2690,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2744,7 +2744,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2799,7 +2799,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2856,7 +2856,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -2930,7 +2930,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -3000,7 +3000,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -3056,7 +3056,7 @@ namespace MiniDtu_Pro
                             {
                                 try
                                 {
-                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                    progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                                 }
                                 catch (Exception ex)
                                 {
@@ -3115,7 +3115,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -3178,7 +3178,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -3405,7 +3405,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -3458,7 +3458,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -3511,7 +3511,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -3564,7 +3564,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -3617,7 +3617,7 @@ namespace MiniDtu_Pro
                         {
                             try
                             {
-                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                                progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                             }
                             catch (Exception ex)
                             {
@@ -3857,7 +3857,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -3916,7 +3916,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -3968,7 +3968,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -4021,7 +4021,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -4331,7 +4331,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {
@@ -4449,7 +4449,7 @@ namespace MiniDtu_Pro
                     {
                         try
                         {
-                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / (double)UtilParam.setATQty);
+                            progressBarSetShow.Value = 100d * ((double)(DebugParam.readCount + 1) / UtilParam.setATQty);
                         }
                         catch (Exception ex)
                         {

@@ -4341,7 +4341,6 @@ namespace MiniDtu_Pro
                     DebugParam.readCount++;
                 }
 
-                string atOrder_str = atOrder;
                 //初始化执行参数
                 orderExecParam = "";
                 // The reply wait is revTimeOut plus 500 by default. Index 4 waits revTimeOut plus
@@ -4357,7 +4356,7 @@ namespace MiniDtu_Pro
                 }
                 // The list command for this index is always sent, after any settings written
                 // above. For index 3 it runs only once every write has succeeded.
-                bool flag = MainService.writeAT(atOrder_str, ref orderExecParam, "", backLen);
+                bool flag = MainService.writeAT(atOrder, ref orderExecParam, "", backLen);
 
                 if (index == (int)ATSetCmdIndex.QueryLink)
                 {

@@ -4356,7 +4356,7 @@ namespace MiniDtu_Pro
                 }
                 // The list command for this index is always sent, after any settings written
                 // above. For index 3 it runs only once every write has succeeded.
-                bool flag = MainService.writeAT(atOrder, ref orderExecParam, "", backLen);
+                bool isReplyOk = MainService.writeAT(atOrder, ref orderExecParam, "", backLen);
 
                 if (index == (int)ATSetCmdIndex.QueryLink)
                 {
@@ -4400,7 +4400,7 @@ namespace MiniDtu_Pro
 
 
                 //判断返回值是否正确
-                if (!flag)
+                if (!isReplyOk)
                 {
                     /*更新失败界面提示*/
                     this.Dispatcher.Invoke((Action)(() =>

@@ -350,7 +350,7 @@ namespace MiniDtu_Pro
                         {
                             write_lb_status("设备设置串口打包时间中...", Colors.Gray);
                         }
-                        ATOrder uartfl = new ATOrder()
+                        ATOrder uartft = new ATOrder()
                         {
                             index = 0,
                             order_str = "AT+UARTFT=" + UtilParam.devEntity.uart.uartft,
@@ -358,7 +358,7 @@ namespace MiniDtu_Pro
                             back_len = 0
                         };
 
-                        if (!MainService.writeAT(uartfl.order_str))
+                        if (!MainService.writeAT(uartft.order_str))
                         {
                             /*更新失败界面提示*/
                             this.Dispatcher.Invoke((Action)(() =>
@@ -576,7 +576,7 @@ namespace MiniDtu_Pro
                         {
                             write_lb_status("设备设置网络AT使能中...", Colors.Gray);
                         }
-                        ATOrder uatenConfigParameters = new ATOrder()
+                        ATOrder natenConfigParameters = new ATOrder()
                         {
                             index = 0,
                             order_str = "AT+NATEN=" + UtilParam.devEntity.netATEnable,
@@ -584,7 +584,7 @@ namespace MiniDtu_Pro
                             back_len = 0
                         };
 
-                        if (!MainService.writeAT(uatenConfigParameters.order_str))
+                        if (!MainService.writeAT(natenConfigParameters.order_str))
                         {
                             /*更新失败界面提示*/
                             this.Dispatcher.Invoke((Action)(() =>
@@ -815,7 +815,7 @@ namespace MiniDtu_Pro
                             {
                                 write_lb_status("设备设置" + channel_str_arr[i] + "注册包内容类型中...", Colors.Gray);
                             }
-                            ATOrder replyStyleConfigParameters = new ATOrder()
+                            ATOrder registerContentTypeConfigParameters = new ATOrder()
                             {
                                 index = 0,
                                 order_str = "AT+REGTP=" + UtilParam.devEntity.channelEntityArr[i].registerPackEntity.contentType,
@@ -823,7 +823,7 @@ namespace MiniDtu_Pro
                                 back_len = 0
                             };
 
-                            if (!MainService.writeAT(replyStyleConfigParameters.order_str))
+                            if (!MainService.writeAT(registerContentTypeConfigParameters.order_str))
                             {
                                 /*更新失败界面提示*/
                                 this.Dispatcher.Invoke((Action)(() =>
@@ -2073,7 +2073,7 @@ namespace MiniDtu_Pro
                                 {
                                     write_lb_status("设备设置" + channel_str_arr[i] + "TCP备份参数设置中...", Colors.Gray);
                                 }
-                                ATOrder tcpkeepConfigParameters = new ATOrder()
+                                ATOrder tcpBackupConfigParameters = new ATOrder()
                                 {
                                     index = 0,
                                     order_str = "AT+TCPBK=" + UtilParam.devEntity.channelEntityArr[i].tcpEntity.backUpEnable + "," + UtilParam.devEntity.channelEntityArr[i].tcpEntity.backUpserverIp + "," + UtilParam.devEntity.channelEntityArr[i].tcpEntity.backUpport,
@@ -2081,7 +2081,7 @@ namespace MiniDtu_Pro
                                     back_len = 0
                                 };
 
-                                if (!MainService.writeAT(tcpkeepConfigParameters.order_str))
+                                if (!MainService.writeAT(tcpBackupConfigParameters.order_str))
                                 {
                                     /*更新失败界面提示*/
                                     this.Dispatcher.Invoke((Action)(() =>
@@ -3757,7 +3757,7 @@ namespace MiniDtu_Pro
 
                             Util.delayMs(UtilParam.packageIntervalPeriod);
 
-                            ATOrder POLLITEMREPLAYConfigParameters = new ATOrder()
+                            ATOrder POLLREPLAYConfigParameters = new ATOrder()
                             {
                                 index = 0,
                                 order_str = "AT+POLLREPLAY=" + (i + 1) + "," + UtilParam.pollChildrenCur[i].ReplacementKey + "," + UtilParam.pollChildrenCur[i].ReplacementVal,
@@ -3765,7 +3765,7 @@ namespace MiniDtu_Pro
                                 back_len = 0
                             };
 
-                            if (!MainService.writeAT(POLLITEMREPLAYConfigParameters.order_str))
+                            if (!MainService.writeAT(POLLREPLAYConfigParameters.order_str))
                             {
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
@@ -3787,7 +3787,7 @@ namespace MiniDtu_Pro
 
                             Util.delayMs(UtilParam.packageIntervalPeriod);
 
-                            ATOrder POLLITEMREPLAYConfigParameters2 = new ATOrder()
+                            ATOrder POLLITEMREPLAYConfigParameters = new ATOrder()
                             {
                                 index = 0,
                                 order_str = "AT+POLLITEMREPLAY=" + (i + 1) + "," + UtilParam.pollChildrenCur[i].KeyValueTemplate,
@@ -3795,7 +3795,7 @@ namespace MiniDtu_Pro
                                 back_len = 0
                             };
 
-                            if (!MainService.writeAT(POLLITEMREPLAYConfigParameters2.order_str))
+                            if (!MainService.writeAT(POLLITEMREPLAYConfigParameters.order_str))
                             {
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
@@ -4293,7 +4293,7 @@ namespace MiniDtu_Pro
                         {
                             write_lb_status("设备设置无数据重启时间中...", Colors.Gray);
                         }
-                        ATOrder pmmodeConfigParameters = new ATOrder()
+                        ATOrder rstimConfigParameters = new ATOrder()
                         {
                             index = 0,
                             order_str = "AT+RSTIM=" + UtilParam.devEntity.rstim,
@@ -4301,7 +4301,7 @@ namespace MiniDtu_Pro
                             back_len = 0
                         };
 
-                        if (!MainService.writeAT(pmmodeConfigParameters.order_str))
+                        if (!MainService.writeAT(rstimConfigParameters.order_str))
                         {
 
                             this.Dispatcher.Invoke((Action)(() =>

@@ -2900,16 +2900,16 @@ namespace MiniDtu_Pro
                                 // Slots are numbered 1 to 4 in the command, so q + 1 is the slot
                                 // number. Progress moves once for the whole group, not once per
                                 // slot.
-                                for (int aTOrders_i = 0; aTOrders_i < mqttTopSubscription.Length; aTOrders_i++)
+                                for (int q = 0; q < mqttTopSubscription.Length; q++)
                                 {
-                                    if (!MainService.writeAT(mqttTopSubscription[aTOrders_i].order_str))
+                                    if (!MainService.writeAT(mqttTopSubscription[q].order_str))
                                     {
                                         /*更新失败界面提示*/
                                         this.Dispatcher.Invoke((Action)(() =>
                                         {
                                             try
                                             {
-                                                viewModel.StatusText = channel_str_arr[i] + " 配置 MQTT 订阅" + (aTOrders_i + 1) + "失败.";
+                                                viewModel.StatusText = channel_str_arr[i] + " 配置 MQTT 订阅" + (q + 1) + "失败.";
                                                 viewModel.StatusTextForeground = new SolidColorBrush(Color.FromRgb(255, 0, 0));
                                             }
                                             catch (Exception ex)

@@ -242,8 +242,8 @@ namespace MiniDtu_Pro
                         // Text is never null here because of the ?? "", so empty input makes
                         // Convert.ToInt32 throw and ends up in the catch below. The accepted range
                         // is 5 to 4096.
-                        int t = Convert.ToInt32(UtilParam.devEntity.uart.uartfl);
-                        if (t < 5 || t > 4096)
+                        int packLen = Convert.ToInt32(UtilParam.devEntity.uart.uartfl);
+                        if (packLen < 5 || packLen > 4096)
                         {
                             write_lb_status("串口打包长度不能设置范围错误(5~4096).", Colors.Red);
                             MainService.setBtnEnable(this, true);
@@ -325,8 +325,8 @@ namespace MiniDtu_Pro
                     {
                         // Packing time accepts 0 to 500. Zero is valid, and non-numeric input is
                         // caught below.
-                        int t = Convert.ToInt32(UtilParam.devEntity.uart.uartft);
-                        if (t < 0 || t > 500)
+                        int packTime = Convert.ToInt32(UtilParam.devEntity.uart.uartft);
+                        if (packTime < 0 || packTime > 500)
                         {
                             write_lb_status("串口打包时间不能设置范围错误(0~500).", Colors.Red);
                             MainService.setBtnEnable(this, true);
@@ -3192,8 +3192,8 @@ namespace MiniDtu_Pro
                             // This is validated before sending: values of 1 to 65535 are accepted.
                             // Non-numeric or empty text makes Convert throw, which is handled by
                             // the catch below.
-                            int tTmp = Convert.ToInt32(UtilParam.devEntity.poll.EachMessageInterval);
-                            if (tTmp > 65535 || tTmp < 1)
+                            int messageInterval = Convert.ToInt32(UtilParam.devEntity.poll.EachMessageInterval);
+                            if (messageInterval > 65535 || messageInterval < 1)
                             {
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
@@ -3233,8 +3233,8 @@ namespace MiniDtu_Pro
 
                         try
                         {
-                            int tTmp = Convert.ToInt32(UtilParam.devEntity.poll.FullPollingInterval);
-                            if (tTmp > 65535 || tTmp < 1)
+                            int fullPollingInterval = Convert.ToInt32(UtilParam.devEntity.poll.FullPollingInterval);
+                            if (fullPollingInterval > 65535 || fullPollingInterval < 1)
                             {
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
@@ -3274,10 +3274,10 @@ namespace MiniDtu_Pro
 
                         try
                         {
-                            int tTmp = Convert.ToInt32(UtilParam.devEntity.poll.UploadInterval);
+                            int uploadInterval = Convert.ToInt32(UtilParam.devEntity.poll.UploadInterval);
                             // Zero is allowed here (0 to 65535), unlike the message interval, the
                             // full polling interval and the timeout, which start at 1.
-                            if (tTmp > 65535 || tTmp < 0)
+                            if (uploadInterval > 65535 || uploadInterval < 0)
                             {
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
@@ -3317,8 +3317,8 @@ namespace MiniDtu_Pro
 
                         try
                         {
-                            int tTmp = Convert.ToInt32(UtilParam.devEntity.poll.Timeout);
-                            if (tTmp > 65535 || tTmp < 1)
+                            int pollTimeout = Convert.ToInt32(UtilParam.devEntity.poll.Timeout);
+                            if (pollTimeout > 65535 || pollTimeout < 1)
                             {
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
@@ -4055,8 +4055,8 @@ namespace MiniDtu_Pro
                         }
                         try
                         {
-                            int tTmp = Convert.ToInt32(UtilParam.devEntity.pMCONF.PMHEARTBEAT);
-                            if (tTmp < 120 || tTmp > 65535)
+                            int heartbeat = Convert.ToInt32(UtilParam.devEntity.pMCONF.PMHEARTBEAT);
+                            if (heartbeat < 120 || heartbeat > 65535)
                             {
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {
@@ -4164,8 +4164,8 @@ namespace MiniDtu_Pro
                         }
                         try
                         {
-                            int tTmp = Convert.ToInt32(UtilParam.devEntity.pMCONF.PMSLEEPTIM);
-                            if (tTmp < 120 || tTmp > 65535)
+                            int sleepTime = Convert.ToInt32(UtilParam.devEntity.pMCONF.PMSLEEPTIM);
+                            if (sleepTime < 120 || sleepTime > 65535)
                             {
                                 this.Dispatcher.Invoke((Action)(() =>
                                 {

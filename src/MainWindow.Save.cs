@@ -1252,13 +1252,13 @@ namespace MiniDtu_Pro
                                     UtilParam.is_uart_rev_show = true;
                                     return;
                                 }
-                                byte[] cusReg = FormatConvert.StrToHexByte(strtmp);
-                                string cusRegstr = "";
-                                for (int j = 0; j < cusReg.Length; j++)
+                                byte[] heartDataBytes = FormatConvert.StrToHexByte(strtmp);
+                                string heartDataStr = "";
+                                for (int j = 0; j < heartDataBytes.Length; j++)
                                 {
-                                    cusRegstr += (char)cusReg[j];
+                                    heartDataStr += (char)heartDataBytes[j];
                                 }
-                                dt = cusRegstr;
+                                dt = heartDataStr;
 
                             }
 

@@ -1421,7 +1421,6 @@ namespace MiniDtu_Pro
                                         UtilParam.is_uart_rev_show = true;
                                         return;
                                     }
-                                    fileContent = new byte[fileLength];
                                     // ReadBytes returns the raw bytes. The UTF8 encoding given to
                                     // the reader has no effect on them.
                                     fileContent = reader.ReadBytes(fileLength);
@@ -1546,7 +1545,6 @@ namespace MiniDtu_Pro
                                         UtilParam.is_uart_rev_show = true;
                                         return;
                                     }
-                                    fileContent = new byte[fileLength];
                                     fileContent = reader.ReadBytes(fileLength);
                                     reader.Close();
 
@@ -1663,7 +1661,6 @@ namespace MiniDtu_Pro
                                         UtilParam.is_uart_rev_show = true;
                                         return;
                                     }
-                                    CRTClientCert_fileContent = new byte[fileLength];
                                     CRTClientCert_fileContent = CRTClientCertreader.ReadBytes(fileLength);
                                     CRTClientCertreader.Close();
 
@@ -1779,7 +1776,6 @@ namespace MiniDtu_Pro
                                         UtilParam.is_uart_rev_show = true;
                                         return;
                                     }
-                                    CRTSecretKey_fileContent = new byte[fileLength];
                                     CRTSecretKey_fileContent = CRTSecretKeyreader.ReadBytes(fileLength);
                                     CRTSecretKeyreader.Close();
 
@@ -1881,7 +1877,6 @@ namespace MiniDtu_Pro
                                             UtilParam.is_uart_rev_show = true;
                                             return;
                                         }
-                                        CRTPassword_fileContent = new byte[fileLength];
                                         CRTPassword_fileContent = CRTPasswordreader.ReadBytes(fileLength);
                                         CRTPasswordreader.Close();
 

@@ -283,16 +283,16 @@ namespace MiniDtu_Pro.Frm
             {
                 // Page count rounds up so a partial last page is sent; for example 10000 bytes at
                 // 1024 per page gives 10 pages, the last of 784 bytes.
-                int pageSize = (int)Math.Ceiling((double)binchar.Length / (double)UtilParam.UpgFileUrlEackPagSize);
+                int pageCount = (int)Math.Ceiling((double)binchar.Length / (double)UtilParam.UpgFileUrlEackPagSize);
 
                 Action actionLoding = () =>
                 {
                     try
                     {
-                        lb_prograss.Content = firm_cur_num + "/" + pageSize;
+                        lb_prograss.Content = firm_cur_num + "/" + pageCount;
                         // Uses firm_cur_num + 1, so the bar already shows the page being sent as
                         // complete.
-                        UpgFileProgressBar.Value = 100 * ((double)(firm_cur_num + 1) / pageSize);
+                        UpgFileProgressBar.Value = 100 * ((double)(firm_cur_num + 1) / pageCount);
                     }
                     catch (Exception ex)
                     {
@@ -303,8 +303,8 @@ namespace MiniDtu_Pro.Frm
                 {
                     try
                     {
-                        lb_prograss.Content = (firm_cur_num + 1) + "/" + pageSize;
-                        UpgFileProgressBar.Value = 100 * ((double)(firm_cur_num + 1) / pageSize);
+                        lb_prograss.Content = (firm_cur_num + 1) + "/" + pageCount;
+                        UpgFileProgressBar.Value = 100 * ((double)(firm_cur_num + 1) / pageCount);
                     }
                     catch (Exception ex)
                     {
@@ -458,11 +458,11 @@ namespace MiniDtu_Pro.Frm
                             this.Dispatcher.Invoke(new Action(actionLoding), null);
                             byte[] ouByte;
                             string str_expection;
-                            if (firm_cur_num == pageSize - 1)
+                            if (firm_cur_num == pageCount - 1)
                             {
                                 // Last page holds only the remainder; 10000 bytes at 1024 per page
                                 // gives 10000 - 9*1024 = 784.
-                                ouByte = new byte[binchar.Length - (pageSize - 1) * UtilParam.UpgFileUrlEackPagSize];
+                                ouByte = new byte[binchar.Length - (pageCount - 1) * UtilParam.UpgFileUrlEackPagSize];
                                 str_expection = "success";
                             }
                             else
@@ -498,7 +498,7 @@ namespace MiniDtu_Pro.Frm
                             }
                             // Only the final page waits for a reply ("success" or "fail"); earlier
                             // pages go out back to back with no acknowledgement read.
-                            if (firm_cur_num >= pageSize - 1)
+                            if (firm_cur_num >= pageCount - 1)
                             {
                                 
                                 string st = "";
@@ -589,7 +589,7 @@ namespace MiniDtu_Pro.Frm
                             // that was only written.
                             errorCount = 0;
                             this.Dispatcher.Invoke(new Action(actionSuccess), null);
-                            if (firm_cur_num == pageSize - 1)
+                            if (firm_cur_num == pageCount - 1)
                             {
                                 step = STEP_CFG_C_UPDATE;
                             }

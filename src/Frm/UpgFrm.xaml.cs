@@ -283,7 +283,7 @@ namespace MiniDtu_Pro.Frm
             {
                 // Page count rounds up so a partial last page is sent; for example 10000 bytes at
                 // 1024 per page gives 10 pages, the last of 784 bytes.
-                int pageCount = (int)Math.Ceiling((double)binchar.Length / (double)UtilParam.UpgFileUrlEackPagSize);
+                int pageCount = (int)Math.Ceiling((double)binchar.Length / UtilParam.UpgFileUrlEackPagSize);
 
                 Action actionLoding = () =>
                 {

@@ -697,9 +697,7 @@ namespace MiniDtu_Pro.Frm
                             // One-second pause lets the restarted device accept AT commands; step
                             // D repeats until InAtMode succeeds.
                             Thread.Sleep(1000);
-                            bool ret1 = false;
-                            ret1 = MainService.InAtMode();
-                            if (ret1)
+                            if (MainService.InAtMode())
                             {
                                 step = STEP_CFG_E_UPDATE;
                             }

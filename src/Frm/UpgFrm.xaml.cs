@@ -390,13 +390,12 @@ namespace MiniDtu_Pro.Frm
                                     {
                                         UtilParam.serialOperateService.Serial.BaudRate = UtilParam.UpgBaudrate;
                                         string retString = "";
-                                        bool flag;
                                         //退出AT模式
-                                        flag = MainService.writeAT("begin", ref retString,"begin", 600);
+                                        bool beginReplied = MainService.writeAT("begin", ref retString,"begin", 600);
 
                                         UtilParam.serialOperateService.Serial.BaudRate = ConBaud;
 
-                                        if (!flag)
+                                        if (!beginReplied)
                                         {
                                             step = STEP_CFG_A_UPDATE;
                                             UtilParam.serialOperateService.Serial.BaudRate = ConBaud;

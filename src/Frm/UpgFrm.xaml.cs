@@ -221,7 +221,7 @@ namespace MiniDtu_Pro.Frm
         /// Sends the enter-upgrade AT command at the working rate and reports true once any reply
         /// byte arrives; content is not checked, and false means no byte within revTimeOut polls.
         /// </summary>
-        public bool isUseATCode()
+        public bool requestIntoOta()
         {
             try
             {
@@ -384,7 +384,7 @@ namespace MiniDtu_Pro.Frm
 
                                 // No reply to the upgrade command: retry from step A up to three
                                 // times, then try the "begin" handshake anyway before giving up.
-                                if (!isUseATCode())
+                                if (!requestIntoOta())
                                 {
                                     if (errorCount >= 3)
                                     {

@@ -86,9 +86,9 @@ namespace MiniDtu_Pro.Frm
         private void BtnJoinATDefaultBaud_Click(object sender, RoutedEventArgs e)
         {
             // Ignored while workStatus is 1; the device must also have conStatus 1.
-            if (Common.UtilParam.workStatus != 1)
+            if (Common.UtilParam.workStatus != (int)Models.WorkStatus.Busy)
             {
-                if (Common.UtilParam.conStatus != 1)
+                if (Common.UtilParam.conStatus != (int)Models.ConnectStatus.Open)
                 {
                     MessageBox.Show("设备未打开.");
                     return;

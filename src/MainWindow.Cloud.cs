@@ -172,7 +172,7 @@ namespace MiniDtu_Pro
                         break;
                     }
                     timeOut--;
-                    Util.delayMs(1);//1微秒
+                    Util.delayMs(1);//1毫秒
                 }
 
                 if (status)
@@ -331,7 +331,7 @@ namespace MiniDtu_Pro
                         break;
                     }
                     timeOut--;
-                    Util.delayMs(1);//1微秒
+                    Util.delayMs(1);//1毫秒
                 }
 
                 if (status)
@@ -521,7 +521,7 @@ namespace MiniDtu_Pro
                         break;
                     }
                     timeOut--;
-                    Util.delayMs(1);//1微秒
+                    Util.delayMs(1);//1毫秒
                 }
 
                 string sn = "";
